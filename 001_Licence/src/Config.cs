@@ -1,0 +1,7 @@
+namespace Licence 
+{
+    public class Config
+    {
+        public static string productName;
+    }
+}

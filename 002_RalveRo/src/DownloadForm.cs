@@ -1,0 +1,134 @@
+using System;
+using System.Windows.Forms;
+using System.Net;
+using System.IO;
+using RalveRo.File32Manager;
+using System.ComponentModel;
+using System.Threading;
+using System.Diagnostics;
+
+namespace RalveRo
+{
+    public partial class DownloadForm : NiForm
+    {
+        string newversion = string.Empty;
+        WebClient webclient;
+        public DownloadForm(string version)
+        {
+            InitializeComponent();
+            newversion = version;
+            if (Program.translated)
+            {
+                Translate();
+            }
+            download_progress.Value = 0;
+            cancel_button.Visible = false;
+            webclient = new WebClient();
+            webclient.DownloadFileCompleted += onFileCompleted;
+            webclient.DownloadProgressChanged += onFileProgress;
+            try
+            {
+                string file = @AppConfig.DownloadTmpDestination + string.Format(AppConfig.SetupFilename, newversion.Replace(".", "_"));
+                webclient.DownloadFileAsync(new Uri(AppConfig.DownloadUrl), file);
+            }
+            catch
+            {
+
+            }
+            cancel_button.Visible = true;
+        }
+        private void onFileCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            if (!e.Cancelled && e.Error == null)
+            {
+                this.Invoke((MethodInvoker)delegate ()
+                {
+                    label_downloadreceived.Text = (Program.stringsCatalog.GetString("Completed"));
+                });
+
+                string file = @AppConfig.DownloadTmpDestination + string.Format(AppConfig.SetupFilename, newversion.Replace(".", "_"));
+
+                if (RalveRo.File32Manager.File.Exists(file))
+                {
+                    if (MessageBox.Show(Program.stringsCatalog.GetString("{0} will now restart in order to be updated.", AppConfig.ProductName), Program.stringsCatalog.GetString("Please wait"), MessageBoxButtons.OK) == DialogResult.OK)
+                    {
+                        Process.Start(file);
+                        Application.Exit();
+                    }
+                    cancel_button.Visible = false;
+                    return;
+                }
+                else
+                {
+                    MessageBox.Show(Program.stringsCatalog.GetString("Download has failed"), Program.stringsCatalog.GetString("Caution"), MessageBoxButtons.OK);
+                }
+            }
+            else
+            {
+                MessageBox.Show(Program.stringsCatalog.GetString("Download has failed"), Program.stringsCatalog.GetString("Caution"), MessageBoxButtons.OK);
+            }
+        }
+        private void onFileProgress(object sender, DownloadProgressChangedEventArgs e)
+        {
+            this.Invoke((MethodInvoker)delegate ()
+            {
+                label_downloadreceived.Text = ConvertEstimByteToDisplayString(e.BytesReceived) + " / " + ConvertEstimByteToDisplayString(e.TotalBytesToReceive);
+                download_progress.Value = (int)e.ProgressPercentage;
+            });
+        }
+        private void DownloadForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            if (webclient.IsBusy)
+            {
+                if (MessageBox.Show(Program.stringsCatalog.GetString("Do you want to abort downloading?"), "Caution", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                {
+                    cancelDownload();
+
+                }
+                else
+                {
+                    e.Cancel = true;
+                    return;
+                }
+            }
+        }
+        private void Close_button_Click(object sender, EventArgs e)
+        {
+            if (webclient.IsBusy)
+            {
+                if (MessageBox.Show(Program.stringsCatalog.GetString("Do you want to abort downloading?"), "Caution", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                {
+                    cancelDownload();
+                    this.Close();
+                }
+            }
+            else
+            {
+                this.Close();
+            }
+        }
+        private void cancelDownload()
+        {
+            if (webclient.IsBusy)
+            {
+                webclient.DownloadFileCompleted -= onFileCompleted;
+                webclient.DownloadProgressChanged -= onFileProgress;
+                webclient.CancelAsync();
+                while (webclient.IsBusy)
+                {
+                    Thread.Sleep(200);
+                }
+                webclient.Dispose();
+
+                cancel_button.Visible = false;
+            }
+        }
+        private void cancel_button_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show(Program.stringsCatalog.GetString("Are you sure you want to cancel downloading?"), "Caution", MessageBoxButtons.YesNo) == DialogResult.Yes)
+            {
+                cancelDownload();
+            }
+        }
+    }
+}

@@ -1,0 +1,199 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Threading.Tasks;
+using b= RalveRo.File32Manager;
+using System.Collections.Concurrent;
+using System.Reflection;
+using Serilog;
+
+namespace RalveRo
+{
+    class Estimation : ArchiveBase
+    {
+        public Estimation(TaskClass task) : base(task)
+        {
+            
+        }
+
+        private void EstimateFilesToArchive()
+        {
+            step = 1;
+            // Unlike the archive run, shortcuts and excluded files are not filtered out
+            // beforehand; exclusions are counted as ignored inside the loop.
+            var allfilesinsource = b.Directory.GetFileListInfo(task.PathFrom, "*.*", true, false);
+            bool filestorestore = false;
+
+            Task totalNumberThread = Task.Factory.StartNew(() => {
+                fileCounts.total = allfilesinsource.Count();
+            });
+
+            Task totalVolumeThread = Task.Factory.StartNew(() => {
+                fileCounts.totalVolume = allfilesinsource.Select(file => file.Length).Sum();
+            });
+
+            Task areFilesToBeRestoreThread = Task.Factory.StartNew(() =>
+            {
+                if (task.CreateShortcut)
+                {
+                    // Only the history folder is excluded here, so files directly in the
+                    // destination root can make filestorestore true, unlike in the real archive
+                    // run.
+                    var filesToRestore = b.FileHelpers.ListFilesInfos(task.PathTo, true).Where(file => IsFileToBeRestored(file)).Where(file => file.DirectoryName != b.Path.Combine(task.PathTo, AppConfig.HistoryFolderName));
+                    filestorestore = filesToRestore.Any();
+                }
+            });
+
+            // There is no separate analysis task here, and ignored is counted per file in the loop
+            // rather than derived.
+            Task.WaitAll(totalNumberThread, totalVolumeThread, areFilesToBeRestoreThread);
+            _preparing.Set();
+
+            step = 2;
+            if (!_cancelToken.IsCancellationRequested)
+            {
+                // Nothing is moved; each file only updates the counters and the list of planned
+                // actions.
+                Parallel.ForEach(allfilesinsource, (fi, state) =>
+                {
+                    if (_cancelToken.IsCancellationRequested)
+                    {
+                        state.Break();
+                    }
+
+                    if (!IsFileExcluded(fi))
+                    {
+                        string file = fi.FullName;
+                        try
+                        {
+                            current_file = file;
+
+                            if (!b.File.isShortcut(fi))
+                            {
+
+                                if (IsFileToArchive(fi).Key)
+                                {
+                                    fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("to be archived") });
+
+                                    fileCounts.archived++;
+                                    fileCounts.archivedVolume += fi.Length;
+                                }
+                                else
+                                {
+                                    fileCounts.keptInSource += 1;
+                                }
+
+                            }
+                            else if (task.CreateShortcut && b.File.isShortcut(fi))
+                            {
+
+                                if (filestorestore || task.DeleteOrphan)
+                                {
+
+
+                                    var target = GetTargetFileShortcut(file);
+
+                                    // Only the plain substring test on the destination is made, so
+                                    // shortcuts that reach the archive through a share name are
+                                    // reported as kept in source, and history restores are not
+                                    // predicted.
+                                    if (target.Contains(task.PathTo))
+                                    {
+                                        b.FileInfo newfile = new b.FileInfo(target);
+                                        if (filestorestore && b.File.Exists(target) && this.IsFileToBeRestored(newfile))
+                                        {
+                                            fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("to be restored") });
+                                            fileCounts.restored++;
+                                            // Restored volume here is the full shortcut size and
+                                            // the destination gain is shortcut size minus file
+                                            // size, which differs from the formula the real run
+                                            // uses.
+                                            fileCounts.restoredVolume += (fi.Length);
+                                            fileCounts.archivedVolume += (fi.Length - newfile.Length);
+                                        }
+                                        else if(!b.File.Exists(target) && task.DeleteOrphan)
+                                        {
+                                            fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("to be deleted") });
+                                            fileCounts.deleted++;
+                                        }
+                                        else if (b.File.Exists(target))
+                                        {
+                                            fileCounts.keptInDestination++;
+                                            
+                                        }
+                                        else
+                                        {
+                                            fileCounts.keptInSource += 1;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        fileCounts.keptInSource += 1;
+                                    }
+                                }
+                                else
+                                {
+                                    fileCounts.keptInSource += 1;
+                                }
+                            }
+                            else
+                            {
+                                fileCounts.keptInSource += 1;
+                            }
+                        }
+                        catch
+                        {
+                            fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
+                            fileCounts.inerror++;
+                        }
+                    }
+                    else
+                    {
+                        fileCounts.ignored++;
+                    }
+                    // Done is incremented for excluded files too, so progress reaches the total
+                    // number of enumerated files.
+                    fileCounts.done++;
+                });
+            }
+        }
+
+        public void Start()
+        {
+            try
+            {
+
+                error = false;
+                fileCounts = new FileCounters();
+                fileCounts.listarchived = new ConcurrentBag<object>();
+                
+                startDate = System.DateTime.Now;
+
+                // A missing folder only sets the error flag; unlike the archive run, nothing is
+                // logged.
+                if (b.Directory.Exists(task.PathFrom) && b.Directory.Exists(task.PathTo))
+                {
+                    SetInclusionsAndExclusions();
+                    EstimateFilesToArchive();
+                }
+                else
+                {
+                    error = true;
+                }
+            }
+            catch (Exception e)
+            {
+                NiException ne = new NiException(Program.stringsCatalog.GetString("Unknown error while estimating"), e, new Object[] { this.task, MethodBase.GetCurrentMethod() });
+                error = true;
+            }
+            finally
+            {
+                endDate = DateTime.Now;
+                // Only the processing event is set here; _preparing is set only inside
+                // EstimateFilesToArchive, so a failure before that point leaves it unset.
+                _processing.Set();
+            }
+        }
+    }
+}
