@@ -42,6 +42,14 @@ namespace RalveRo
         public static string HistoryFileName { get { return historyFileName; } }
 
 
+        /// <summary>
+        /// Progress steps of a run, as Archive sets them.
+        /// </summary>
+        public static class ProgressStep
+        {
+            public const int Processing = 2;
+        }
+
         #region config
 
         private static void setDefaultConfig()

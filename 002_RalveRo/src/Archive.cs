@@ -498,7 +498,7 @@ namespace RalveRo
                             {
                                 if (Program.consoleMode)
                                 {
-                                    Console.WriteLine(Program.stringsCatalog.GetString("Email with log file sent to " + task.EmailTo));
+                                    System.Console.WriteLine(Program.stringsCatalog.GetString("Email with log file sent to " + task.EmailTo));
                                 }
                             }
                             else

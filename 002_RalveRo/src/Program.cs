@@ -23,6 +23,15 @@ namespace RalveRo
     /// </summary>
     static class Program
     {
+        [STAThread]
+        static void Main(string[] args)
+        {
+            AppConfig.setAppConfig();
+            // A task name or "-cleanup" runs in the console; "-d", "-register" and none open windows.
+            consoleMode = args.Length > 0 && args[0] != "-d" && args[0] != "-register";
+            Load(args);
+        }
+
         public static string version = Assembly.GetExecutingAssembly().GetName().Version.Major.ToString();
         public static bool consoleMode = false;
 

@@ -180,7 +180,7 @@ namespace RalveRo
               // administrator must be written before this call.
               if (!mail.SendWithAttachment(task.EmailTo, logmanager.logPath, Program.settings.ZipAttachedFile))
                 logmanager.AddError(new LogLine("Entry", Program.stringsCatalog.GetString("Error while sending email"), mail.GetLastError()));
-              else if (Program.consoleMode) Console.WriteLine(Program.stringsCatalog.GetString("Email with log file sent to " + task.EmailTo));
+              else if (Program.consoleMode) System.Console.WriteLine(Program.stringsCatalog.GetString("Email with log file sent to " + task.EmailTo));
             }
             catch (Exception ex)
             {

@@ -8,7 +8,6 @@ using System.Management;
 using System.Runtime.InteropServices;
 using RalveRo.Archiver;
 
-using Microsoft.WindowsAPICodePack.Shell;
 using Microsoft.Win32.SafeHandles;
 
 #endregion
