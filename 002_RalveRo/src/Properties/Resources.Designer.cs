@@ -43,6 +43,13 @@ namespace RalveRo.Properties {
             }
         }
 
+        internal static System.Drawing.Bitmap dranonia {
+            get {
+                object obj = ResourceManager.GetObject("dranonia", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+
         internal static System.Drawing.Bitmap folder_Open_16xLG {
             get {
                 object obj = ResourceManager.GetObject("folder_Open_16xLG", resourceCulture);
