@@ -69,9 +69,10 @@ namespace RalveRo
 						if (item.GetDirectories().Length != 0)
 						{
 							// Empty placeholder child so the node shows an expand arrow;
-							// BeforeExpand replaces it. A failure here leaves the folder with no
-							// arrow.
-							subnode.Nodes.Add(string.Empty);
+							// BeforeExpand replaces it. It takes its parent's tick, so NodesToList
+							// does not list it as an unticked folder. A failure here leaves the
+							// folder with no arrow.
+							subnode.Nodes.Add(string.Empty).Checked = cached;
 						}
 					}
 					catch

@@ -126,7 +126,7 @@ namespace RalveRo
                     {
                         break;
                     }
-                    shortpath.Append(string.Join(@"\", pathTruncated, 0, start - 1));
+                    shortpath.Append(string.Join(@"\", pathTruncated, 0, start));
                     shortpath.Append(@"\...\");
                     shortpath.Append(string.Join(@"\", pathTruncated, end, pathTruncated.Count() - end));
                     sz = TextRenderer.MeasureText(shortpath.ToString(), font);
