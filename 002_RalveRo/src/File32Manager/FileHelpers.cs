@@ -126,8 +126,8 @@ namespace RalveRo.File32Manager
         #region List Files
 
         /// <summary>
-        /// Lists the entries of a folder without the .NET path length checks. Subfolders of a
-        /// recursive listing always include their files, whatever includeFiles is set to.
+        /// Lists the entries of a folder without the .NET path length checks. includeFiles and
+        /// includeDir apply to the subfolders of a recursive listing too.
         /// </summary>
         public static List<string> ListFilesAndDirs(string dirName, bool includeFiles = true, bool includeDir = true,
                                                     bool recursive = false)
@@ -155,7 +155,7 @@ namespace RalveRo.File32Manager
                             if(recursive)
                             {
                                 List<string> listInDirectories =
-                                    ListFilesAndDirs(Path.Combine(dirName, currentFileName),true,
+                                    ListFilesAndDirs(Path.Combine(dirName, currentFileName),includeFiles,
                                          includeDir, recursive);
                                 files.AddRange(listInDirectories);
                             }
@@ -167,7 +167,7 @@ namespace RalveRo.File32Manager
                             }
                         }
                     }
-                    else
+                    else if(includeFiles)
                     {
                         files.Add(Path.Combine(dirName, currentFileName));
                     }
