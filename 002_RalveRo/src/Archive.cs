@@ -167,7 +167,7 @@ namespace RalveRo
                                             }
                                             
                                             
-                                            logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("File archived"), file.FullName, resultat.Value } });
+                                            logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File archived"), file.FullName, resultat.Value } });
                                         }
                                         else
                                         {
@@ -190,7 +190,7 @@ namespace RalveRo
                                             fileCounts.archived++;
                                             fileCounts.democount++;
                                             fileCounts.archivedVolume += file.Length;
-                                            logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("File copied"), file.FullName, resultat.Value + " (" + Program.stringsCatalog.GetString("File could not be moved due to its original location") + ")" } });
+                                            logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File copied"), file.FullName, resultat.Value + " (" + Program.stringsCatalog.GetString("File could not be moved due to its original location") + ")" } });
                                         }
                                         else
                                         {
@@ -201,13 +201,13 @@ namespace RalveRo
                                     else
                                     {
                                         fileCounts.keptInSource++;
-                                        logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
+                                        logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
                                     }
                                 }
                                 else
                                 {
                                     fileCounts.keptInSource++;
-                                    logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
+                                    logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
                                 }
                             }
                             else if (task.CreateShortcut && b.File.isShortcut(file))
@@ -240,7 +240,7 @@ namespace RalveRo
                                             mutexIO.WaitOne();
                                             if (History.IsInHistoryAndRestore(target, task.PathTo))
                                             {
-                                                logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Orphan shortcut"), file.FullName, Program.stringsCatalog.GetString("file was an orphan shortcut and has been restored from history") + "." } });
+                                                logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Orphan shortcut"), file.FullName, Program.stringsCatalog.GetString("file was an orphan shortcut and has been restored from history") + "." } });
                                             }
                                             mutexIO.ReleaseMutex();
                                         }
@@ -273,7 +273,7 @@ namespace RalveRo
                                                     // file size, so it comes out negative when a file
                                                     // larger than its shortcut comes back.
                                                     fileCounts.restoredVolume += (shortcut.Length - newfile.Length);
-                                                    logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("File restored"), newfile.FullName } });
+                                                    logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File restored"), newfile.FullName } });
                                                     // on supprime le répertoire si vide
                                                     try
                                                     {
@@ -294,11 +294,11 @@ namespace RalveRo
                                                             try
                                                             {
                                                                 DeleteFolder(dirFrom);
-                                                                logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Empty folder deleted"), dirFrom } });
+                                                                logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Empty folder deleted"), dirFrom } });
                                                             }
                                                             catch (Exception)
                                                             {
-                                                                logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Empty folder could not be deleted"), dirFrom } });
+                                                                logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Empty folder could not be deleted"), dirFrom } });
                                                             }
                                                             mutexIO.ReleaseMutex();
                                                         }
@@ -318,7 +318,7 @@ namespace RalveRo
                                                 // towards the unpaid file limit like an archived
                                                 // file.
                                                 fileCounts.democount++;
-                                                logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Shortcut kept"), file.FullName, Program.stringsCatalog.GetString("target still archived") } });
+                                                logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Shortcut kept"), file.FullName, Program.stringsCatalog.GetString("target still archived") } });
                                             }
                                         }
                                         else if (task.DeleteOrphan)
@@ -329,25 +329,25 @@ namespace RalveRo
                                             if (delete)
                                             {
                                                 fileCounts.deleted++;
-                                                logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Orphan shortcut"), file.FullName, Program.stringsCatalog.GetString("orphan shortcut deleted") + "." } });
+                                                logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Orphan shortcut"), file.FullName, Program.stringsCatalog.GetString("orphan shortcut deleted") + "." } });
                                             }
                                             else
                                             {
                                                 fileCounts.keptInSource++;
-                                                logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Orphan shortcut error"), file.FullName, Program.stringsCatalog.GetString("orphan shortcut could not be deleted") + "." } });
+                                                logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Orphan shortcut error"), file.FullName, Program.stringsCatalog.GetString("orphan shortcut could not be deleted") + "." } });
                                             }
                                         }
                                         else
                                         {
                                             fileCounts.keptInSource++;
-                                            logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Orphan shortcut"), file.FullName, Program.stringsCatalog.GetString("file is an orphan shortcut, not archived") + "." } });
+                                            logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Orphan shortcut"), file.FullName, Program.stringsCatalog.GetString("file is an orphan shortcut, not archived") + "." } });
                                         }
 
                                     }
                                     else
                                     {
                                         fileCounts.keptInSource++;
-                                        logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Ignored shortcut"), file.FullName, Program.stringsCatalog.GetString("shortcut is not targetting destination folder, ignored") + "." } });
+                                        logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Ignored shortcut"), file.FullName, Program.stringsCatalog.GetString("shortcut is not targetting destination folder, ignored") + "." } });
                                     }
                                 }
                                 else
@@ -363,7 +363,7 @@ namespace RalveRo
                                 }
 
                                 //fichier est un raccourci on ne fait rien
-                                logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
+                                logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
                                 fileCounts.ignored++;
                             }
 
@@ -374,7 +374,7 @@ namespace RalveRo
                             {
                                 state.Break();
                             }
-                            logmanager.AddLine(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } }); ;
+                            logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } }); ;
                             fileCounts.ignored++;
                         }
                     }
@@ -384,7 +384,7 @@ namespace RalveRo
                         fileCounts.inerror++;
                         //liste des fichiers archivés.
                         fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
-                        logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("File error"), file.FullName, e.Message } });
+                        logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File error"), file.FullName, e.Message } });
                     }
                     finally
                     {
@@ -423,16 +423,16 @@ namespace RalveRo
                 {
                     SetLogInstance();
                 }
-                logmanager.AddLine(new { type = "Title", entry = new string[] { Program.stringsCatalog.GetString("Archiving task") + " : " + task.Name } });
-                logmanager.AddLine(new { type = "Header", entry = new string[] { Program.stringsCatalog.GetString("User"), System.Security.Principal.WindowsIdentity.GetCurrent().Name } });
-                logmanager.AddLine(new { type = "Header", entry = new string[] { Program.stringsCatalog.GetString("Mode"), (Program.consoleMode) ? Program.stringsCatalog.GetString("Console") : Program.stringsCatalog.GetString("Application") } });
-                logmanager.AddLine(new { type = "Header", task = task });
+                logmanager.AddLine(new { Type = "Title", Message = new string[] { Program.stringsCatalog.GetString("Archiving task") + " : " + task.Name } });
+                logmanager.AddLine(new { Type = "Header", Message = new string[] { Program.stringsCatalog.GetString("User"), System.Security.Principal.WindowsIdentity.GetCurrent().Name } });
+                logmanager.AddLine(new { Type = "Header", Message = new string[] { Program.stringsCatalog.GetString("Mode"), (Program.consoleMode) ? Program.stringsCatalog.GetString("Console") : Program.stringsCatalog.GetString("Application") } });
+                logmanager.AddLine(new { Type = "Header", Task = task });
 
                 // startDate was set just above, so this header block is always written.
                 if (startDate != default(DateTime))
                 {
-                    logmanager.AddLine(new { type = "Resume", entry = new string[] { Program.stringsCatalog.GetString("Start of archiving"), startDate.ToString("dd/MM/yyyy") } });
-                    logmanager.AddLine(new { type = "Resume", entry = new string[] { Program.stringsCatalog.GetString("Start time"), startDate.ToString("H:mm:ss") } });
+                    logmanager.AddLine(new { Type = "Resume", Message = new string[] { Program.stringsCatalog.GetString("Start of archiving"), startDate.ToString("dd/MM/yyyy") } });
+                    logmanager.AddLine(new { Type = "Resume", Message = new string[] { Program.stringsCatalog.GetString("Start time"), startDate.ToString("H:mm:ss") } });
                 }
 
                 // Both folders must exist before anything runs; when either is missing the run is
@@ -448,22 +448,22 @@ namespace RalveRo
 
                     if (!b.Directory.Exists(task.PathFrom))
                     {
-                        logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Folder doesn't exist"), task.PathFrom } });
+                        logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Folder doesn't exist"), task.PathFrom } });
                     }
 
                     if (!b.Directory.Exists(task.PathTo))
                     {
-                        logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Folder doesn't exist"), task.PathTo } });
+                        logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Folder doesn't exist"), task.PathTo } });
                     }
                 }
 
                 if (error)
                 {
-                    logmanager.AddError(new { type = "Result", entry = new string[] { Program.stringsCatalog.GetString("Error") } });
+                    logmanager.AddError(new { Type = "Result", Message = new string[] { Program.stringsCatalog.GetString("Error") } });
                 }
                 else
                 {
-                    logmanager.AddLine(new { type = "Result", entry = new string[] { Program.stringsCatalog.GetString("Success") } });
+                    logmanager.AddLine(new { Type = "Result", Message = new string[] { Program.stringsCatalog.GetString("Success") } });
                 }
 
                 // Treated is computed but not used in the mail body, which reports filesNumber
@@ -472,10 +472,10 @@ namespace RalveRo
                 var filesNumber = fileCounts.total;
 
                 endDate = DateTime.Now;
-                logmanager.AddLine(new { type = "Resume", entry = new string[] { Program.stringsCatalog.GetString("End of archiving"), endDate.ToString("dd/MM/yyyy") } });
-                logmanager.AddLine(new { type = "Resume", entry = new string[] { Program.stringsCatalog.GetString("End time"), endDate.ToString("H:mm:ss") } });
-                logmanager.AddLine(new { type = "Resume", fileCounts = fileCounts });
-                logmanager.AddLine(new { type = "Resume", entry = new string[] { Program.stringsCatalog.GetString("Archiving finished") + "." } });
+                logmanager.AddLine(new { Type = "Resume", Message = new string[] { Program.stringsCatalog.GetString("End of archiving"), endDate.ToString("dd/MM/yyyy") } });
+                logmanager.AddLine(new { Type = "Resume", Message = new string[] { Program.stringsCatalog.GetString("End time"), endDate.ToString("H:mm:ss") } });
+                logmanager.AddLine(new { Type = "Resume", FileCounts = fileCounts });
+                logmanager.AddLine(new { Type = "Resume", Message = new string[] { Program.stringsCatalog.GetString("Archiving finished") + "." } });
                 // The final log is written before the email is sent, so the attachment exists;
                 // email errors logged after this point only reach the file through the check in
                 // finally if it was never written.
@@ -503,18 +503,18 @@ namespace RalveRo
                             }
                             else
                             {
-                                logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Error while sending email"),mailer.GetLastError() } });
+                                logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error while sending email"),mailer.GetLastError() } });
                             }
                             
                         }
                         catch (Exception e)
                         {
-                            logmanager.AddError(new { type = "Resume", entry = new string[] { Program.stringsCatalog.GetString("Error while sending email"), e.Message } });
+                            logmanager.AddError(new { Type = "Resume", Message = new string[] { Program.stringsCatalog.GetString("Error while sending email"), e.Message } });
                         }
                     }
                     else
                     {
-                        logmanager.AddError(new { type = "Resume", entry = new string[] { Program.stringsCatalog.GetString("Error while sending email"), Program.stringsCatalog.GetString("Parameters are incorrect") + "." } });
+                        logmanager.AddError(new { Type = "Resume", Message = new string[] { Program.stringsCatalog.GetString("Error while sending email"), Program.stringsCatalog.GetString("Parameters are incorrect") + "." } });
                     }
                 }
             }
@@ -568,26 +568,26 @@ namespace RalveRo
                         }
                         else
                         {
-                            logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Error"), tocopy, Program.stringsCatalog.GetString("File could not be moved back") } });
+                            logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), tocopy, Program.stringsCatalog.GetString("File could not be moved back") } });
                             return false;
                         }
                     }
                     else
                     {
-                        logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Error"), tocopy, Program.stringsCatalog.GetString("File already exists") } });
+                        logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), tocopy, Program.stringsCatalog.GetString("File already exists") } });
                         return false;
                     }
                 }
                 else
                 {
-                    logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File doesn't exist") } });
+                    logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File doesn't exist") } });
                     return false;
                 }
 
             }
             catch (Exception e)
             {
-                logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Error"), tocopy, e.Message } });
+                logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), tocopy, e.Message } });
                 return false;
             }
         }
@@ -628,19 +628,19 @@ namespace RalveRo
                     }
                     else
                     {
-                        logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File couldn't be moved") } });
+                        logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File couldn't be moved") } });
                         return false;
                     }
                 }
                 else
                 {
-                    logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File already exists") } });
+                    logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File already exists") } });
                     return false;
                 }
             }
             else
             {
-                logmanager.AddError(new { type = "Entry", entry = new string[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("Folder doesn't exist and couldn't be created") } });
+                logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("Folder doesn't exist and couldn't be created") } });
                 return false;
             }
         }

@@ -149,7 +149,7 @@ namespace RalveRo
 
             // do not archive file if not readonly check
             if (task.OnlyReadOnly)
-                toBreturned = !toBreturned && !fileInfo.IsReadOnly();
+                toBreturned = toBreturned && !fileInfo.IsReadOnly();
 
             // do not archive file if folder does not contain one of the keywords
             if (task.FoldersContains.Count > 0)
@@ -161,7 +161,7 @@ namespace RalveRo
                     string[] splitparent = fileInfo.DirectoryName.ToString().Split('\\');
                     string parentfullname = splitparent[splitparent.Length - 1];
 
-                    toBreturned = !toBreturned && !(parentfullname.StartsWith(keyword) || parentfullname.EndsWith(keyword));
+                    toBreturned = toBreturned && !(parentfullname.StartsWith(keyword) || parentfullname.EndsWith(keyword));
 
                     // The first matching keyword ends the loop so a later non-match cannot flip
                     // the result.
@@ -271,9 +271,9 @@ namespace RalveRo
         protected bool CreateFolder(string path, string frompath = null)
         {
 
-            // frompath is read before anything else, so it must be a real folder path.
+            // frompath is read before anything else, so it must not be null; its access rules are
+            // read only in the try below.
             System.IO.DirectoryInfo destInfo = new System.IO.DirectoryInfo(frompath);
-            System.Security.AccessControl.DirectorySecurity destSecurity = destInfo.GetAccessControl();
 
             bool isunc = false;
 
@@ -355,7 +355,7 @@ namespace RalveRo
                             {
 
                                 File32Manager.Directory.Delete(path, false);
-                                logmanager.AddLine(new { Entry = new[] { Program.stringsCatalog.GetString("Folder deleted"), path } });
+                                logmanager.AddLine(new { Type = "Entry", Message = new[] { Program.stringsCatalog.GetString("Folder deleted"), path } });
                                 // Recursion depth equals the number of empty folders removed,
                                 // bounded by the path depth.
                                 DeleteFolder(dir);
@@ -533,14 +533,14 @@ namespace RalveRo
                 }
                 else
                 {
-                    logmanager.AddError(new { Entry = new[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File couldn't be copied") } });
+                    logmanager.AddError(new { Type = "Entry", Message = new[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File couldn't be copied") } });
                     return false;
                 }
 
             }
             else
             {
-                logmanager.AddError(new { Entry = new[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File already exists") } });
+                logmanager.AddError(new { Type = "Entry", Message = new[] { Program.stringsCatalog.GetString("Error"), file, Program.stringsCatalog.GetString("File already exists") } });
                 return false;
             }
 

@@ -105,7 +105,7 @@ namespace RalveRo
                         {
                             error = true;
                             Log.Error(Program.stringsCatalog.GetString("An error occurred"));
-                            archiver.logmanager.AddLine(new { Key = "Result", Value = new string[] { Program.stringsCatalog.GetString("An error occurred") } });
+                            archiver.logmanager.AddLine(new { Type = "Result", Message = new string[] { Program.stringsCatalog.GetString("An error occurred") } });
                         }
                     }
                     else

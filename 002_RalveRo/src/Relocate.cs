@@ -43,16 +43,16 @@ namespace RalveRo
                 if (logmanager == null)
                     SetLogInstance();
 
-                logmanager.AddLine(new Pair<string, string[]>("Title", new string[] { Program.stringsCatalog.GetString("Task"), task.Name }));
-                logmanager.AddLine(new Pair<string, string[]>("Header", new string[] { Program.stringsCatalog.GetString("Source folder"), task.PathFrom }));
-                logmanager.AddLine(new Pair<string, string[]>("Header", new string[] { Program.stringsCatalog.GetString("Old destination folder"), task.PathTo }));
-                logmanager.AddLine(new Pair<string, string[]>("Header", new string[] { Program.stringsCatalog.GetString("New destination folder"), newfolder }));
-                logmanager.AddLine(new Pair<string, string[]>("Header", new string[] { Program.stringsCatalog.GetString("Move files"), moveFiles ? Program.stringsCatalog.GetString("Yes") : Program.stringsCatalog.GetString("No") }));
-                logmanager.AddLine(new Pair<string, string[]>("Header", new string[] { Program.stringsCatalog.GetString("Update shortcuts"), updateShortcuts ? Program.stringsCatalog.GetString("Yes") : Program.stringsCatalog.GetString("No") }));
+                logmanager.AddLine(new LogLine("Title", new string[] { Program.stringsCatalog.GetString("Task"), task.Name }));
+                logmanager.AddLine(new LogLine("Header", new string[] { Program.stringsCatalog.GetString("Source folder"), task.PathFrom }));
+                logmanager.AddLine(new LogLine("Header", new string[] { Program.stringsCatalog.GetString("Old destination folder"), task.PathTo }));
+                logmanager.AddLine(new LogLine("Header", new string[] { Program.stringsCatalog.GetString("New destination folder"), newfolder }));
+                logmanager.AddLine(new LogLine("Header", new string[] { Program.stringsCatalog.GetString("Move files"), moveFiles ? Program.stringsCatalog.GetString("Yes") : Program.stringsCatalog.GetString("No") }));
+                logmanager.AddLine(new LogLine("Header", new string[] { Program.stringsCatalog.GetString("Update shortcuts"), updateShortcuts ? Program.stringsCatalog.GetString("Yes") : Program.stringsCatalog.GetString("No") }));
                 if (startDate != default(DateTime))
                 {
-                    logmanager.AddLine(new Pair<string, string[]>("Resume", new string[] { Program.stringsCatalog.GetString("Start of relocating"), startDate.ToString("dd/MM/yyyy") }));
-                    logmanager.AddLine(new Pair<string, string[]>("Resume", new string[] { Program.stringsCatalog.GetString("Start time"), startDate.ToString("H:mm:ss") }));
+                    logmanager.AddLine(new LogLine("Resume", new string[] { Program.stringsCatalog.GetString("Start of relocating"), startDate.ToString("dd/MM/yyyy") }));
+                    logmanager.AddLine(new LogLine("Resume", new string[] { Program.stringsCatalog.GetString("Start time"), startDate.ToString("H:mm:ss") }));
                 }
 
                 // Nothing is moved or logged as done unless the new folder already exists; it is
@@ -95,7 +95,7 @@ namespace RalveRo
                                 if (Directory.Exists(adhHistoryOld) && !Directory.Exists(adhHistoryNew))
                                 {
                                     FileHelpers.Move(adhHistoryOld, adhHistoryNew);
-                                    logmanager.AddLine(new Pair<string, string[]>("Entry", new string[] { Program.stringsCatalog.GetString("History folder moved"), adhHistoryOld, " to " + adhHistoryNew }));
+                                    logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("History folder moved"), adhHistoryOld, " to " + adhHistoryNew }));
                                 }
 
                                 // Files are moved in parallel, so current_file and the counter
@@ -132,7 +132,7 @@ namespace RalveRo
                                             // missing one is only logged.
                                             shortcut = File32Manager.Path.Combine(task.PathFrom, shortcut) + ".lnk";
                                             if (!File32Manager.File.Exists(shortcut))
-                                                logmanager.AddLine(new Pair<string, string[]>("Entry", new string[] { Program.stringsCatalog.GetString("File doesn't have a shortcut"), file.FullName }));
+                                                logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("File doesn't have a shortcut"), file.FullName }));
                                         }
 
                                         if (!Directory.Exists(newdir))
@@ -152,9 +152,8 @@ namespace RalveRo
 
                                                 try
                                                 {
-                                                    // Both infos point at newdir, so the rules read are
-                                                    // those of the new folder, not the old one.
-                                                    System.IO.DirectoryInfo sInfo = new System.IO.DirectoryInfo(newdir);
+                                                    // The old folder's rules are copied onto the new one.
+                                                    System.IO.DirectoryInfo sInfo = new System.IO.DirectoryInfo(file.DirectoryName);
                                                     System.IO.DirectoryInfo dInfo = new System.IO.DirectoryInfo(newdir);
 
                                                     System.Security.AccessControl.AuthorizationRuleCollection dACLs = sInfo.GetAccessControl()
@@ -172,12 +171,12 @@ namespace RalveRo
                                             }
                                             catch { }
 
-                                            logmanager.AddLine(new Pair<string, string[]>("Entry", new string[] { Program.stringsCatalog.GetString("Folder created"), newdir }));
+                                            logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("Folder created"), newdir }));
                                         }
 
                                         // let's do da move !
                                         FileHelpers.Move(file.FullName, newfile);
-                                        logmanager.AddLine(new Pair<string, string[]>("Entry", new string[] { Program.stringsCatalog.GetString("File moved"), file.FullName }));
+                                        logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("File moved"), file.FullName }));
                                         // Restores the last-write time read before the move; a
                                         // failure is ignored.
                                         try { File32Manager.File.SetLastWriteTime(newfile, creationTime); } catch { }
@@ -186,7 +185,7 @@ namespace RalveRo
                                         if (!FileHelpers.IsSystemDirectory(file.DirectoryName) && file.DirectoryName.ToLower() != task.PathTo.ToLower() && FileHelpers.ListFilesAndDirs(file.DirectoryName, true, true, false).Count() == 0)
                                         {
                                             Directory.Delete(file.DirectoryName, false);
-                                            logmanager.AddLine(new Pair<string, string[]>("Entry", new string[] { Program.stringsCatalog.GetString("Empty folder deleted"), file.DirectoryName }));
+                                            logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("Empty folder deleted"), file.DirectoryName }));
                                         }
                                     }
                                     catch
@@ -216,7 +215,7 @@ namespace RalveRo
                                             if (!FileHelpers.IsSystemDirectory(item) && item != task.PathTo && FileHelpers.ListFilesAndDirs(item, true, true, false).Count() == 0)
                                             {
                                                 Directory.Delete(item, false);
-                                                logmanager.AddLine(new Pair<string, string[]>("Entry", new string[] { Program.stringsCatalog.GetString("Empty folder deleted"), item }));
+                                                logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("Empty folder deleted"), item }));
                                             }
                                         }
                                     }
@@ -253,7 +252,7 @@ namespace RalveRo
                                         // A shortcut whose moved target is missing is logged and
                                         // left unchanged.
                                         if (updateShortcuts && !File32Manager.File.Exists(target))
-                                            logmanager.AddLine(new Pair<string, string[]>("Entry", new string[] { Program.stringsCatalog.GetString("Shortcut not updated"), file.FullName, "File target does not exist" }));
+                                            logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("Shortcut not updated"), file.FullName, "File target does not exist" }));
                                         else
                                         {
                                             // Stores the target as resolved by ResolveNetworkPath.
@@ -262,7 +261,7 @@ namespace RalveRo
                                             // Restores the shortcut's own last-write time after
                                             // Save changes it.
                                             try { File32Manager.File.SetLastWriteTime(file.FullName, creationTime); } catch { }
-                                            logmanager.AddLine(new Pair<string, string[]>("Entry", new string[] { Program.stringsCatalog.GetString("Shortcut updated"), file.FullName }));
+                                            logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("Shortcut updated"), file.FullName }));
                                         }
                                     }
                                 }
@@ -281,8 +280,10 @@ namespace RalveRo
                 else
                 {
                     error = true;
-                    logmanager.AddError(new Pair<string, string[]>("Entry", new string[] { Program.stringsCatalog.GetString("Folder doesn't exist"), newfolder }));
+                    logmanager.AddError(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("Folder doesn't exist"), newfolder }));
                 }
+
+                logmanager.WritetoFinalLogFile();
             }
             catch (Exception exc)
             {
@@ -295,6 +296,9 @@ namespace RalveRo
                 // always released.
                 _preparing.Set();
                 _processing.Set();
+                // Ensures a log file exists when an exception happened before the write above.
+                if (!File32Manager.File.Exists(logmanager.logPath))
+                    logmanager.WritetoFinalLogFile();
             }
 
         }

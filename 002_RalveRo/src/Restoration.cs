@@ -152,6 +152,8 @@ namespace RalveRo
         logmanager.AddLine(new LogLine("Resume", Program.stringsCatalog.GetString("Kept files in destination") + " : " + fileCounts.keptInDestination));
         logmanager.AddLine(new LogLine("Resume", Program.stringsCatalog.GetString("Error files") + " : " + fileCounts.inerror));
         logmanager.AddLine(new LogLine("Resume", Program.stringsCatalog.GetString("Finished") + "."));
+        // Written before the email, so the log can be attached.
+        logmanager.WritetoFinalLogFile();
 
         // Send email with log file
         if (task.SendEmail)
@@ -163,15 +165,15 @@ namespace RalveRo
               var emailTemplate = new Mail();
               var variables = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, string>>()
               {
-                new System.Collections.Generic.KeyValuePair<string, string>("{TASK_NAME}", task.Name),
-                new System.Collections.Generic.KeyValuePair<string, string>("{SOURCE_FOLDER}", task.PathFrom),
-                new System.Collections.Generic.KeyValuePair<string, string>("{TO_FOLDER}", task.PathTo),
-                new System.Collections.Generic.KeyValuePair<string, string>("{USER_NAME}", WindowsIdentity.GetCurrent().Name),
-                new System.Collections.Generic.KeyValuePair<string, string>("{START_DATE}", startDate.ToString("dd/MM/yyyy H:mm:ss")),
-                new System.Collections.Generic.KeyValuePair<string, string>("{END_DATE}", endDate.ToString("dd/MM/yyyy H:mm:ss")),
-                new System.Collections.Generic.KeyValuePair<string, string>("{TOTAL_FILES}", fileCounts.total.ToString()),
-                new System.Collections.Generic.KeyValuePair<string, string>("{ARCHIVED_FILES}", fileCounts.archived.ToString()),
-                new System.Collections.Generic.KeyValuePair<string, string>("{CONSOLE_MODE}", Program.consoleMode ? Program.stringsCatalog.GetString("Console") : Program.stringsCatalog.GetString("Application"))
+                new System.Collections.Generic.KeyValuePair<string, string>("{0}", task.Name),
+                new System.Collections.Generic.KeyValuePair<string, string>("{1}", task.PathFrom),
+                new System.Collections.Generic.KeyValuePair<string, string>("{2}", task.PathTo),
+                new System.Collections.Generic.KeyValuePair<string, string>("{3}", WindowsIdentity.GetCurrent().Name),
+                new System.Collections.Generic.KeyValuePair<string, string>("{4:dd/MM/yyyy H:mm:ss}", startDate.ToString("dd/MM/yyyy H:mm:ss")),
+                new System.Collections.Generic.KeyValuePair<string, string>("{5:dd/MM/yyyy H:mm:ss}", endDate.ToString("dd/MM/yyyy H:mm:ss")),
+                new System.Collections.Generic.KeyValuePair<string, string>("{6}", fileCounts.total.ToString()),
+                new System.Collections.Generic.KeyValuePair<string, string>("{7}", fileCounts.archived.ToString()),
+                new System.Collections.Generic.KeyValuePair<string, string>("{8}", Program.consoleMode ? Program.stringsCatalog.GetString("Console") : Program.stringsCatalog.GetString("Application"))
               };
               emailTemplate.ReplaceVariables(variables);
               mail.SetBody(emailTemplate.content);
@@ -197,6 +199,9 @@ namespace RalveRo
       finally
       {
         _processing.Set();
+        // Ensures a log file exists when an exception happened before the write above.
+        if (!File32Manager.File.Exists(logmanager.logPath))
+          logmanager.WritetoFinalLogFile();
       }
     }
 
@@ -271,7 +276,7 @@ namespace RalveRo
 
                     // The entry is recorded under the archived path and its size and date, read
                     // before the move, so they describe the file as it was in the archive.
-                    fileCounts.listarchived.Add(new Tuple<string, long, DateTime, string>(file.FullName, file.Length, file.LastWriteTime, Program.stringsCatalog.GetString("restored")));
+                    fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("restored") });
 
                     fileCounts.restored++;
                     // The restore is counted as undoing an archive, so the archived count and
@@ -286,7 +291,7 @@ namespace RalveRo
                   else
                   {
                     fileCounts.inerror++;
-                    fileCounts.listarchived.Add(new Tuple<string, long, DateTime, string>(file.FullName, file.Length, file.LastWriteTime, Program.stringsCatalog.GetString("error")));
+                    fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
 
                     fileCounts.keptInDestination++;
                     logmanager.AddError(new LogLine("Entry", Program.stringsCatalog.GetString("Error"), file.FullName));
@@ -296,7 +301,7 @@ namespace RalveRo
                 {
                   fileCounts.keptInDestination++;
                   logmanager.AddError(new LogLine("Entry", Program.stringsCatalog.GetString("Error"), file.FullName, ex.Message));
-                  fileCounts.listarchived.Add(new Tuple<string, long, DateTime, string>(file.FullName, file.Length, file.LastWriteTime, Program.stringsCatalog.GetString("error")));
+                  fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
                 }
 
                 // Every file counts as done, whether it was restored or failed, so progress

@@ -1,0 +1,104 @@
+using System;
+using System.IO;
+using NGettext;
+using Xunit;
+
+namespace RalveRo.Tests
+{
+    [Collection("Program")]
+    public class LogTests
+    {
+        /// <summary>
+        /// Program state for a run, and a task whose source holds a\b\f.txt, two folders deep, with
+        /// no date rule and no shortcut. Console mode, so an error is logged, never shown in a box.
+        /// </summary>
+        internal static TaskClass Prepare(string logFormat = "txt")
+        {
+            AppConfig.setAppConfig();
+            string root = Path.Combine(Path.GetTempPath(), "ralvero-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(root, "src", "a", "b"));
+            Directory.CreateDirectory(Path.Combine(root, "dst"));
+            File.WriteAllText(Path.Combine(root, "src", "a", "b", "f.txt"), "data");
+            Program.stringsCatalog = new Catalog();
+            Program.consoleMode = true;
+            Program.settings = new UserSettings { Language = "en", LogPath = root, TaskPath = root, LogFormat = logFormat };
+            return new TaskClass { Name = "Docs", PathFrom = Path.Combine(root, "src"), PathTo = Path.Combine(root, "dst"), StartDate = null, EndDate = null, CreateShortcut = false };
+        }
+
+        [Theory]
+        [InlineData("txt")]
+        [InlineData("html")]
+        public void ArchiveLogRendersHeaderSummaryAndEntries(string format)
+        {
+            TaskClass task = Prepare(format);
+            var archive = new Archive(task);
+            archive.Start();
+
+            Assert.EndsWith("." + format, archive.logmanager.logPath);
+            string log = File.ReadAllText(archive.logmanager.logPath);
+            Assert.Contains("Archiving task : Docs", log);
+            Assert.Contains("Only readonly files", log);
+            Assert.Contains(task.PathTo, log);
+            Assert.Contains("Archived files", log);
+            Assert.Contains("File archived", log);
+        }
+
+        [Fact]
+        public void FileTwoFoldersDeepIsArchivedThenRestored()
+        {
+            TaskClass task = Prepare();
+            string source = Path.Combine(task.PathFrom, "a", "b", "f.txt");
+            var archive = new Archive(task);
+            archive.Start();
+            Assert.Equal(1, archive.fileCounts.archived);
+            Assert.Equal(0, archive.fileCounts.inerror);
+            Assert.False(File.Exists(source));
+            Assert.True(File.Exists(Path.Combine(task.PathTo, "a", "b", "f.txt")));
+
+            var restoration = new Restoration(task);
+            restoration.Start();
+            Assert.False(restoration.error);
+            Assert.Equal(1, restoration.fileCounts.restored);
+            Assert.Equal(0, restoration.fileCounts.inerror);
+            Assert.True(File.Exists(source));
+            Assert.Empty(Directory.GetDirectories(task.PathTo));
+            string log = File.ReadAllText(restoration.logmanager.logPath);
+            Assert.Contains("Restoring task : Docs", log);
+            Assert.Contains("File restored : ", log);
+        }
+
+        [Fact]
+        public void RelocateLogRendersItsLines()
+        {
+            TaskClass task = Prepare();
+            new Archive(task).Start();
+            string newFolder = Path.Combine(Path.GetDirectoryName(task.PathTo), "new");
+            Directory.CreateDirectory(newFolder);
+
+            var relocate = new Relocate(new object[] { task, newFolder, true, false });
+            relocate.Start();
+            Assert.True(File.Exists(Path.Combine(newFolder, "a", "b", "f.txt")));
+            string log = File.ReadAllText(relocate.logmanager.logPath);
+            Assert.Contains("New destination folder : " + newFolder, log);
+            Assert.Contains("File moved", log);
+        }
+
+        [Fact]
+        public void WithOnlyReadOnlyFilesASecondRunRestoresNothingThatStillMatches()
+        {
+            TaskClass task = Prepare();
+            task.CreateShortcut = true;
+            task.OnlyReadOnly = true;
+            task.StartDate = DateTime.Now.AddDays(-1);
+            task.EndDate = DateTime.Now.AddDays(1);
+            var first = new Archive(task);
+            first.Start();
+            Assert.Equal(1, first.fileCounts.archived);
+
+            var second = new Archive(task);
+            second.Start();
+            Assert.Equal(0, second.fileCounts.restored);
+            Assert.True(File.Exists(Path.Combine(task.PathTo, "a", "b", "f.txt")));
+        }
+    }
+}
