@@ -28,10 +28,11 @@ namespace RalveRo.Tests
         {
             AppConfig.setAppConfig();
             Program.stringsCatalog = new NGettext.Catalog();
+            Program.consoleMode = true;
             string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             string src = Directory.CreateDirectory(Path.Combine(root, "src")).FullName;
             string dst = Directory.CreateDirectory(Path.Combine(root, "dst")).FullName;
-            Program.settings = new UserSettings { Language = "en", LogPath = Path.Combine(root, "logs"), LogFormat = "txt" };
+            Program.settings = new UserSettings { Language = "en", LogPath = root, LogFormat = "txt" };
             File.WriteAllText(Path.Combine(src, "a.txt"), "a");
             TaskClass task = new TaskClass { Name = "shortcut", PathFrom = src, PathTo = dst, StartDate = null, EndDate = null, CreateShortcut = true };
 
