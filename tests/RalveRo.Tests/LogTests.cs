@@ -40,6 +40,7 @@ namespace RalveRo.Tests
             Assert.Contains("Only readonly files", log);
             Assert.Contains(task.PathTo, log);
             Assert.Contains("Archived files", log);
+            Assert.Contains("Archiving finished.", log);
             Assert.Contains("File archived", log);
         }
 
@@ -64,13 +65,15 @@ namespace RalveRo.Tests
             Assert.Empty(Directory.GetDirectories(task.PathTo));
             string log = File.ReadAllText(restoration.logmanager.logPath);
             Assert.Contains("Restoring task : Docs", log);
+            Assert.Contains("Source folder : " + task.PathTo, log);
+            Assert.Contains("Finished.", log);
             Assert.Contains("File restored : ", log);
         }
 
         [Fact]
         public void RelocateLogRendersItsLines()
         {
-            TaskClass task = Prepare();
+            TaskClass task = Prepare("html");
             new Archive(task).Start();
             string newFolder = Path.Combine(Path.GetDirectoryName(task.PathTo), "new");
             Directory.CreateDirectory(newFolder);
@@ -79,8 +82,8 @@ namespace RalveRo.Tests
             relocate.Start();
             Assert.True(File.Exists(Path.Combine(newFolder, "a", "b", "f.txt")));
             string log = File.ReadAllText(relocate.logmanager.logPath);
-            Assert.Contains("New destination folder : " + newFolder, log);
-            Assert.Contains("File moved", log);
+            Assert.Contains("<td width='250'>New destination folder</td><td witdh='450'>" + newFolder + "</td>", log);
+            Assert.Contains("<td>File moved</td>", log);
         }
 
         [Fact]

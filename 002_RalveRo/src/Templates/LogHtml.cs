@@ -39,8 +39,10 @@ namespace RalveRo.Templates
 
         public override string formatEntryLine(object[] args, bool errorclass = false)
         {
-            // Rows fill the three Action, File and Comments columns from formatFile's header. More
-            // than one arg requires three, since {2} is used. One arg spans all columns.
+            // Rows fill the three Action, File and Comments columns from formatFile's header; two
+            // args leave Comments empty. One arg spans all columns.
+            if (args.Length == 2)
+                args = new object[] { args[0], args[1], string.Empty };
             if (args.Length > 1)
             {
                 if (errorclass)

@@ -4,8 +4,7 @@ using System.Text;
 namespace RalveRo.Templates
 {
     /// <summary>
-    /// Text renderer for task reports. Each method hands args straight to String.Format, so args
-    /// must supply every placeholder used.
+    /// Text renderer for task reports. Each method hands args to String.Format.
     /// </summary>
     public class LogTxt : Log
     {
@@ -16,7 +15,8 @@ namespace RalveRo.Templates
 
         public override string formatHeaderLine(object[] args, bool errorclass = false)
         {
-            return String.Format("{0} : {1}\r\n", args);
+            // A single arg is a line of its own, as in LogHtml.
+            return String.Format(args.Length > 1 ? "{0} : {1}\r\n" : "{0}\r\n", args);
         }
 
         public override string formatEntryLine(object[] args, bool errorclass = false)
@@ -37,7 +37,7 @@ namespace RalveRo.Templates
 
         public override string formatResumeLine(object[] args, bool errorclass = false)
         {
-            return String.Format("{0} : {1}\r\n", args);
+            return String.Format(args.Length > 1 ? "{0} : {1}\r\n" : "{0}\r\n", args);
         }
 
         public override string formatTitleLine(object[] args)
