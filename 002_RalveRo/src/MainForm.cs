@@ -29,6 +29,9 @@ namespace RalveRo
             if (Program.translated) Translate();
 
             toolStrip_main.Renderer = new ToolStripProfessionalRenderer(new CustomToolStripColorTable());
+            // Mono lays tiles out as large icons: an empty image list of about the tile's size
+            // gives each task room for its name and paths.
+            listView_tasks.LargeImageList = new ImageList(components) { ImageSize = new Size(256, 40) };
 
             combo_daterule.Items.AddRange(new object[] { Program.stringsCatalog.GetString("Between two dates"), Program.stringsCatalog.GetString("Before a date"), Program.stringsCatalog.GetString("Older than"), Program.stringsCatalog.GetString("Any date") });
             combo_extensions.Items.AddRange(new object[] { Program.stringsCatalog.GetString("Include"), Program.stringsCatalog.GetString("Exclude") });
@@ -478,7 +481,7 @@ namespace RalveRo
 
         private void button_relocate_Click(object sender, EventArgs e)
         {
-            using (FolderBrowserDialog dialog = new FolderBrowserDialog { Description = Program.stringsCatalog.GetString("New archive folder") })
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog { Description = Program.stringsCatalog.GetString("New archive folder"), SelectedPath = taskManager.Task.PathTo })
             {
                 if (dialog.ShowDialog(this) != DialogResult.OK)
                     return;

@@ -73,11 +73,16 @@ namespace RalveRo.Tests
                 string arrived = AppConfig.DownloadTmpDestination + string.Format(AppConfig.SetupFilename, "99_0");
                 File.Delete(arrived);
 
-                // The end of the download asks to restart the program: that box is closed unanswered.
+                // The download goes on in this thread's message loop, as in the program; the end of
+                // it asks to restart the program: that box is closed unanswered.
+                SynchronizationContext context = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                 using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
                 using (DownloadForm download = new DownloadForm(newest))
                 {
-                    closer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(form => form.GetType().Name == "MessageBoxForm").ToList().ForEach(form => form.Close());
+                    closer.Tick += (sender, e) => Application.OpenForms.Cast<Form>()
+                        .Where(form => form.GetType().Name == "MessageBoxForm" && !form.InvokeRequired)
+                        .ToList().ForEach(form => form.Close());
                     closer.Start();
                     download.Show();
                     for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end && !(File.Exists(arrived) && new FileInfo(arrived).Length == bytes.Length);)
@@ -86,6 +91,7 @@ namespace RalveRo.Tests
                         Thread.Sleep(20);
                     }
                 }
+                SynchronizationContext.SetSynchronizationContext(context);
                 Assert.Equal(bytes, File.ReadAllBytes(arrived));
             });
         }
