@@ -102,8 +102,10 @@ namespace RalveRo
             }
             catch { }
 
-            // Assigning ForeColor inside the draw handler changes the item itself on every paint.
-            e.Item.ForeColor = SystemColors.WindowText;
+            // Assigning ForeColor inside the draw handler changes the item itself. Mono repaints
+            // the item on each assignment, so it is assigned only when it differs.
+            if (e.Item.ForeColor != SystemColors.WindowText)
+                e.Item.ForeColor = SystemColors.WindowText;
 
             // Display the name of the job and a down arrow below it
             try
