@@ -30,14 +30,19 @@ namespace RalveRo
 
             // The splash runs its own message loop on a separate thread, so it keeps painting
             // while the main thread loads.
+            // The caller waits until the splash is shown, so CloseForm finds it and the two
+            // threads never build windows at the same time.
+            System.Threading.ManualResetEvent shown = new System.Threading.ManualResetEvent(false);
             System.Threading.Thread thread = new System.Threading.Thread(delegate ()
             {
                 loadingForm = new LoadingForm();
+                loadingForm.Shown += delegate { shown.Set(); };
 
                 Application.Run(loadingForm);
             });
 
             thread.Start();
+            shown.WaitOne();
         }
 
         public static void CloseForm()
