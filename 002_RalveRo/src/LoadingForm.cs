@@ -13,6 +13,12 @@ namespace RalveRo
         /// </summary>
         private static LoadingForm loadingForm;
 
+        /// <summary>
+        /// Set once the splash is shown, so that CloseForm finds it: a splash still open behind
+        /// the main window keeps painting on its own thread.
+        /// </summary>
+        private static System.Threading.ManualResetEvent shown = new System.Threading.ManualResetEvent(false);
+
         public LoadingForm()
         {
             InitializeComponent();
@@ -33,11 +39,13 @@ namespace RalveRo
             System.Threading.Thread thread = new System.Threading.Thread(delegate ()
             {
                 loadingForm = new LoadingForm();
+                loadingForm.Shown += delegate { shown.Set(); };
 
                 Application.Run(loadingForm);
             });
 
             thread.Start();
+            shown.WaitOne();
         }
 
         public static void CloseForm()
