@@ -38,7 +38,6 @@ namespace RalveRo
             button_save_task.Visible = false;
 
             dataGridListTasks.AutoGenerateColumns = true;
-            loadTaskList();
 
             // Add combobox choose
             combo_typeduree.DisplayMember = "Key";
@@ -50,6 +49,16 @@ namespace RalveRo
             combo_typeduree.Items.Add(new KeyValuePair<string, string>(Program.stringsCatalog.GetString("Month"), "m"));
             combo_typeduree.Items.Add(new KeyValuePair<string, string>(Program.stringsCatalog.GetString("Year"), "y"));
 
+        }
+
+        /// <summary>
+        /// The grid is filled once the form is loaded: Mono binds it again when the form is shown,
+        /// which brings back the property names as headers and selects the first row.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            loadTaskList();
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using Microsoft.Win32.TaskScheduler;
 using Xunit;
 
@@ -57,6 +58,28 @@ namespace RalveRo.Tests
 
             History.deleteWindowsTask();
             Assert.Empty(folder.GetTasks(new Regex("^History cleanup")));
+        }
+
+        [Fact]
+        public void ScheduleWindowOpensWithItsHeadersAndNoSelection()
+        {
+            string job = "sched" + Guid.NewGuid().ToString("N");
+            WindowsTaskScheduler.createTask(job, new DateTime(2030, 1, 2, 14, 30, 0), true, "d", 1, job + " -silent", false);
+            try
+            {
+                using (TaskForm form = new TaskForm(new TaskClass { Name = job }))
+                {
+                    form.Show();
+                    Application.DoEvents();
+                    DataGridView grid = (DataGridView)form.Controls.Find("dataGridListTasks", true)[0];
+                    Assert.Equal("Result", grid.Columns["ResultCode"].HeaderText);
+                    Assert.Empty(grid.SelectedRows);
+                }
+            }
+            finally
+            {
+                WindowsTaskScheduler.deleteTasks(job);
+            }
         }
     }
 }
