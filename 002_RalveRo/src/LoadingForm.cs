@@ -13,12 +13,6 @@ namespace RalveRo
         /// </summary>
         private static LoadingForm loadingForm;
 
-        /// <summary>
-        /// Set once the splash is shown, so that CloseForm finds it: a splash still open behind
-        /// the main window keeps painting on its own thread.
-        /// </summary>
-        private static System.Threading.ManualResetEvent shown = new System.Threading.ManualResetEvent(false);
-
         public LoadingForm()
         {
             InitializeComponent();
