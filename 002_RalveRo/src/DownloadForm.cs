@@ -26,6 +26,12 @@ namespace RalveRo
             webclient = new WebClient();
             webclient.DownloadFileCompleted += onFileCompleted;
             webclient.DownloadProgressChanged += onFileProgress;
+            // The download's events Invoke on this form, so its handle is created first. Under Mono
+            // a synchronization context posts to the first thread that made a control (the
+            // splash's), so the download starts without one and reports on pool threads.
+            CreateHandle();
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
             try
             {
                 string file = @AppConfig.DownloadTmpDestination + string.Format(AppConfig.SetupFilename, newversion.Replace(".", "_"));
@@ -35,10 +41,17 @@ namespace RalveRo
             {
 
             }
+            SynchronizationContext.SetSynchronizationContext(context);
             cancel_button.Visible = true;
         }
         private void onFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            // The end of the download is handled on the form's thread, where Application.Exit belongs.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new AsyncCompletedEventHandler(onFileCompleted), sender, e);
+                return;
+            }
             if (!e.Cancelled && e.Error == null)
             {
                 this.Invoke((MethodInvoker)delegate ()
