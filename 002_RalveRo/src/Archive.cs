@@ -231,14 +231,13 @@ namespace RalveRo
                                     // not a strict path prefix.
                                     if (target.Contains(task.PathTo) || (b.FileHelpers.isShared(task.PathTo) && target.Contains(b.FileHelpers.getSharedFolderName(b.Path.GetDirectoryName(target)))))
                                     {
-                                        // A missing target may still be in the history; restoring
-                                        // it from there recreates the file, so the existence check
-                                        // below then finds it and it is handled like any other
-                                        // archived target.
+                                        // A missing target may still be in the history, which
+                                        // lists restored files by their source path; restoring it
+                                        // from there puts the file back in the source.
                                         if (!b.File.Exists(target) && Program.settings.UseHistory)
                                         {
                                             mutexIO.WaitOne();
-                                            if (History.IsInHistoryAndRestore(target, task.PathTo))
+                                            if (History.IsInHistoryAndRestore(GetSourcePathFromDestination(target), task.PathTo))
                                             {
                                                 logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Orphan shortcut"), file.FullName, Program.stringsCatalog.GetString("file was an orphan shortcut and has been restored from history") + "." } });
                                             }

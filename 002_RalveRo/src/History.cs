@@ -41,7 +41,9 @@ namespace RalveRo
             string dirhistory = File32Manager.Path.Combine(destinationPath, AppConfig.HistoryFolderName);
             if (!File32Manager.Directory.Exists(dirhistory))
             {
-                File32Manager.Directory.CreateDirectory(dirhistory, false);
+                // Restored files are historized in parallel: another one may have created the
+                // folder since the check, which is no error.
+                try { File32Manager.Directory.CreateDirectory(dirhistory, false); } catch { }
                 // hide directory
                 File32Manager.DirectoryInfo objSourceFolder = new File32Manager.DirectoryInfo(dirhistory);
                 objSourceFolder.Attributes = objSourceFolder.Attributes | FileAttributes.Hidden;
@@ -175,6 +177,7 @@ namespace RalveRo
 
                             mutexIO.ReleaseMutex();
 
+                            return true;
                         }
                     }
                     catch { }
@@ -182,7 +185,6 @@ namespace RalveRo
             }
 
 
-            // Always false, including after a successful restore.
             return false;
         }
 

@@ -103,5 +103,23 @@ namespace RalveRo.Tests
             Assert.Equal(0, second.fileCounts.restored);
             Assert.True(File.Exists(Path.Combine(task.PathTo, "a", "b", "f.txt")));
         }
+
+        [Fact]
+        public void OrphanShortcutIsRestoredFromHistory()
+        {
+            TaskClass task = Prepare();
+            task.CreateShortcut = task.DeleteOrphan = true;
+            Program.settings.UseHistory = true;
+            string archived = Path.Combine(task.PathTo, "a", "b", "f.txt");
+            new Archive(task).Start();
+            new Restoration(task).Start();
+            new Archive(task).Start();
+            File.Delete(archived);
+
+            var archive = new Archive(task);
+            archive.Start();
+            Assert.Contains("has been restored from history", File.ReadAllText(archive.logmanager.logPath));
+            Assert.True(File.Exists(Path.Combine(task.PathFrom, "a", "b", "f.txt")) || File.Exists(archived));
+        }
     }
 }
