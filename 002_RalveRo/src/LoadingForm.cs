@@ -47,10 +47,6 @@ namespace RalveRo
 
         public static void CloseForm()
         {
-            // The splash is made on its own thread: it may not be up yet when the main thread is
-            // done, and would then stay open (and keep the process alive) for ever.
-            while (loadingForm == null || !loadingForm.IsHandleCreated)
-                System.Threading.Thread.Sleep(10);
             if(loadingForm != null)
             loadingForm.Invoke(new MethodInvoker(delegate ()
             {
