@@ -621,8 +621,8 @@ namespace RalveRo
         private CustomFlatButton button_destination;
         private System.Windows.Forms.Label label_daterule;
         internal CustomComboBox combo_daterule;
-        private CustomDateTimePicker datePicker_start;
-        private CustomDateTimePicker datePicker_end;
+        internal CustomDateTimePicker datePicker_start;
+        internal CustomDateTimePicker datePicker_end;
         private System.Windows.Forms.NumericUpDown numeric_days;
         private System.Windows.Forms.Label label_days;
         private System.Windows.Forms.Label label_extensions;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Net;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using RalveRo.File32Manager;
 
@@ -18,7 +19,7 @@ namespace RalveRo
         private TaskManager taskManager;                    // task in the editor, path null until saved
         private List<string> foldersExclude = new List<string>();
         private ArchiveBase run;                            // run in progress, null when none
-        internal Thread worker;
+        internal Task worker;                               // a Task, as in Console, keeps what a run throws
         private bool runIsEstimate;
         private Action runSucceeded;                        // called at the end of a run without error
 
@@ -35,9 +36,9 @@ namespace RalveRo
 
             combo_daterule.Items.AddRange(new object[] { Program.stringsCatalog.GetString("Between two dates"), Program.stringsCatalog.GetString("Before a date"), Program.stringsCatalog.GetString("Older than"), Program.stringsCatalog.GetString("Any date") });
             combo_extensions.Items.AddRange(new object[] { Program.stringsCatalog.GetString("Include"), Program.stringsCatalog.GetString("Exclude") });
-            listView_details.Columns.Add(Program.stringsCatalog.GetString("File"), 330);
+            listView_details.Columns.Add(Program.stringsCatalog.GetString("File"), 300);
             listView_details.Columns.Add(Program.stringsCatalog.GetString("Size"), 90);
-            listView_details.Columns.Add(Program.stringsCatalog.GetString("Date"), 120);
+            listView_details.Columns.Add(Program.stringsCatalog.GetString("Date"), 150);
             listView_details.Columns.Add(Program.stringsCatalog.GetString("Result"), 90);
 
             ClearEditor();
@@ -275,12 +276,20 @@ namespace RalveRo
                 return false;
 
             TaskClass task = taskManager.Task;
+            // The file is named after the task: a new task may not take another's file, and a
+            // saved one follows its new name as after Rename.
+            bool nameFree = taskManager.path == null
+                ? !File.Exists(Path.Combine(Program.settings.TaskPath, Path.getSafeName(textBox_name.Text) + ".xml"))
+                : textBox_name.Text == task.Name || taskManager.RenameTask(textBox_name.Text);
+            if (!CheckField(textBox_name, nameFree, Program.stringsCatalog.GetString("A task with this name already exists.")))
+                return false;
             int rule = combo_daterule.SelectedIndex;
             task.Name = textBox_name.Text;
             task.PathFrom = textBox_source.Text;
             task.PathTo = textBox_destination.Text;
-            task.StartDate = rule == 0 ? datePicker_start.Value : (DateTime?)null;
-            task.EndDate = rule <= 1 ? datePicker_end.Value : (DateTime?)null;
+            // The pickers show days: the start day and the end day count whole.
+            task.StartDate = rule == 0 ? datePicker_start.Value.Date : (DateTime?)null;
+            task.EndDate = rule <= 1 ? datePicker_end.Value.Date.AddDays(1).AddTicks(-1) : (DateTime?)null;
             task.DaysBefore = rule == 2 ? (int)numeric_days.Value : (int?)null;
             task.Extensions = textBox_extensions.Text;
             task.ExtensionInclude = combo_extensions.SelectedIndex == 0;
@@ -410,8 +419,7 @@ namespace RalveRo
             button_cancel.Enabled = true;
             label_summary.Text = string.Empty;
             listView_details.Items.Clear();
-            worker = new Thread(start) { IsBackground = true };
-            worker.Start();
+            worker = Task.Factory.StartNew(() => start());
             timer_progress.Start();
         }
 
@@ -428,7 +436,7 @@ namespace RalveRo
             if (run == null)
                 return;
             ShowProgress();
-            if (!worker.IsAlive)
+            if (worker.IsCompleted)
                 EndRun();
         }
 
@@ -443,7 +451,7 @@ namespace RalveRo
             Func<long, string> volume = ConvertByteToDisplayString;
             if (runIsEstimate)
                 volume = ConvertEstimByteToDisplayString;
-            label_summary.Text = string.Join(Environment.NewLine, new string[] {
+            label_summary.Text = (run.error ? Program.stringsCatalog.GetString("An error occurred") + Environment.NewLine : string.Empty) + string.Join(Environment.NewLine, new string[] {
                 Program.stringsCatalog.GetString("Total files") + " : " + counts.total + " (" + volume(counts.totalVolume) + ")",
                 Program.stringsCatalog.GetString("Archived files") + " : " + counts.archived + " (" + volume(counts.archivedVolume) + ")",
                 Program.stringsCatalog.GetString("Restored files") + " : " + counts.restored + " (" + volume(counts.restoredVolume) + ")",

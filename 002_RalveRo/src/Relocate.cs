@@ -43,7 +43,7 @@ namespace RalveRo
                 if (logmanager == null)
                     SetLogInstance();
 
-                logmanager.AddLine(new LogLine("Title", new string[] { Program.stringsCatalog.GetString("Task"), task.Name }));
+                logmanager.AddLine(new LogLine("Title", Program.stringsCatalog.GetString("Task") + " : " + task.Name));
                 logmanager.AddLine(new LogLine("Header", new string[] { Program.stringsCatalog.GetString("Source folder"), task.PathFrom }));
                 logmanager.AddLine(new LogLine("Header", new string[] { Program.stringsCatalog.GetString("Old destination folder"), task.PathTo }));
                 logmanager.AddLine(new LogLine("Header", new string[] { Program.stringsCatalog.GetString("New destination folder"), newfolder }));

@@ -46,7 +46,7 @@ namespace RalveRo.Tests
         /// </summary>
         private static void WaitRun(MainForm form)
         {
-            form.worker.Join();
+            form.worker.Wait();
             form.EndRun();
         }
 
@@ -82,6 +82,71 @@ namespace RalveRo.Tests
                 form.textBox_email.Text = "nobody";
                 Assert.False(form.SaveTask());
                 Assert.Empty(form.listView_tasks.Items);
+            }
+        }
+
+        [Fact]
+        public void TaskFileFollowsItsName()
+        {
+            using (MainForm form = NewWindow())
+            {
+                FillTask(form, "docs", NewFolder("src"), NewFolder("dst"));
+                Assert.True(form.SaveTask());
+                string docs = Path.Combine(Program.settings.TaskPath, "docs.xml");
+                string saved = File.ReadAllText(docs);
+                FillTask(form, "docs", NewFolder("other"), NewFolder("dst"));
+                Assert.False(form.SaveTask());
+                Assert.Equal(saved, File.ReadAllText(docs));
+
+                form.EditTask(form.listView_tasks.Items.Cast<ListTaskTile>().Single());
+                form.textBox_name.Text = "bak2";
+                Assert.True(form.SaveTask());
+                TaskManager renamed = new TaskManager(Path.Combine(Program.settings.TaskPath, "bak2.xml"));
+                renamed.LoadTask();
+                Assert.Equal("bak2", renamed.Task.Name);
+                Assert.False(File.Exists(docs));
+            }
+        }
+
+        [Fact]
+        public void DateRuleCountsTheStartAndEndDaysWhole()
+        {
+            using (MainForm form = NewWindow())
+            {
+                string source = NewFolder("src"), archive = NewFolder("dst");
+                foreach (DateTime modified in new[] { new DateTime(2020, 1, 1), new DateTime(2020, 12, 31, 12, 0, 0) })
+                {
+                    string file = Path.Combine(source, modified.Month + ".txt");
+                    File.WriteAllText(file, "hello");
+                    File.SetLastWriteTime(file, modified);
+                }
+                FillTask(form, "Docs", source, archive);
+                form.combo_daterule.SelectedIndex = 0;
+                form.datePicker_start.Value = new DateTime(2020, 1, 1, 7, 20, 0);
+                form.datePicker_end.Value = new DateTime(2020, 12, 31, 7, 20, 0);
+                Assert.True(form.SaveTask());
+
+                form.RunTask();
+                WaitRun(form);
+                Assert.True(File.Exists(Path.Combine(archive, "1.txt")));
+                Assert.True(File.Exists(Path.Combine(archive, "12.txt")));
+            }
+        }
+
+        [Fact]
+        public void RunOnAMissingFolderShowsTheError()
+        {
+            using (MainForm form = NewWindow())
+            {
+                FillTask(form, "Docs", Path.Combine(root, "missing"), NewFolder("dst"));
+                Assert.True(form.SaveTask());
+
+                form.EstimateTask();
+                WaitRun(form);
+                Assert.StartsWith("An error occurred", form.label_summary.Text);
+                form.RunTask();
+                WaitRun(form);
+                Assert.StartsWith("An error occurred", form.label_summary.Text);
             }
         }
 
