@@ -87,17 +87,16 @@ namespace RalveRo
             step = 2;
             if (!_cancelToken.IsCancellationRequested)
             {
-                // Counters on fileCounts are updated from many worker threads at once with plain
-                // increments, so their final values are not guaranteed to match the number of
-                // files exactly.
+                // Counters on fileCounts are updated from many worker threads at once, through
+                // Interlocked so that no update is lost.
                 Parallel.ForEach(listtoanalyse, (file, state) =>
                 {
                     if (_cancelToken.IsCancellationRequested)
                     {
-                        // Break only stops new iterations from starting; the current iteration
-                        // carries on, so every later check repeats the cancellation test before
-                        // doing disk work.
+                        // Break only stops new iterations from starting, so each cancellation
+                        // check also returns from the current iteration before its disk work.
                         state.Break();
+                        return;
                     }
 
                     // Once the unpaid file limit is reached, all untouched files are reported as
@@ -124,6 +123,7 @@ namespace RalveRo
                                 if (_cancelToken.IsCancellationRequested)
                                 {
                                     state.Break();
+                                    return;
                                 }
 
                                 var resultat = IsFileToArchive(file);
@@ -138,6 +138,7 @@ namespace RalveRo
                                         if (_cancelToken.IsCancellationRequested)
                                         {
                                             state.Break();
+                                            return;
                                         }
 
                                         // File system changes are serialised through one mutex
@@ -151,7 +152,7 @@ namespace RalveRo
                                             //liste des fichiers archivés.
                                             fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("archived") });
 
-                                            fileCounts.archived++;
+                                            Interlocked.Increment(ref fileCounts.archived);
                                             fileCounts.democount++;
                                             // The space gained is the file size minus the shortcut
                                             // left in its place, for example 10,000 bytes moved
@@ -159,11 +160,11 @@ namespace RalveRo
                                             if (task.CreateShortcut && b.File.Exists(file.FullName + ".lnk"))
                                             {
                                                 b.FileInfo info = new b.FileInfo(file.FullName + ".lnk");
-                                                fileCounts.archivedVolume += file.Length - info.Length;
+                                                Interlocked.Add(ref fileCounts.archivedVolume, file.Length - info.Length);
                                             }
                                             else
                                             {
-                                                fileCounts.archivedVolume += file.Length;
+                                                Interlocked.Add(ref fileCounts.archivedVolume, file.Length);
                                             }
                                             
                                             
@@ -171,7 +172,7 @@ namespace RalveRo
                                         }
                                         else
                                         {
-                                            fileCounts.inerror++;
+                                            Interlocked.Increment(ref fileCounts.inerror);
                                             fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
                                         }
                                     }
@@ -187,34 +188,35 @@ namespace RalveRo
                                         {
                                             //liste des fichiers archivés.
                                             fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("archived") });
-                                            fileCounts.archived++;
+                                            Interlocked.Increment(ref fileCounts.archived);
                                             fileCounts.democount++;
-                                            fileCounts.archivedVolume += file.Length;
+                                            Interlocked.Add(ref fileCounts.archivedVolume, file.Length);
                                             logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File copied"), file.FullName, resultat.Value + " (" + Program.stringsCatalog.GetString("File could not be moved due to its original location") + ")" } });
                                         }
                                         else
                                         {
-                                            fileCounts.inerror++;
+                                            Interlocked.Increment(ref fileCounts.inerror);
                                             fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
                                         }
                                     }
                                     else
                                     {
-                                        fileCounts.keptInSource++;
+                                        Interlocked.Increment(ref fileCounts.keptInSource);
                                         logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
                                     }
                                 }
                                 else
                                 {
-                                    fileCounts.keptInSource++;
+                                    Interlocked.Increment(ref fileCounts.keptInSource);
                                     logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
                                 }
                             }
-                            else if (task.CreateShortcut && b.File.isShortcut(file))
+                            else if ((task.CreateShortcut || task.DeleteOrphan) && b.File.isShortcut(file))
                             {
                                 if (_cancelToken.IsCancellationRequested)
                                 {
                                     state.Break();
+                                    return;
                                 }
 
                                 //parmi les raccourcis trouvés on vérifie si la cible est dan le répertoire de destination.
@@ -225,11 +227,10 @@ namespace RalveRo
                                     var target = GetTargetFileShortcut(file.FullName);
                                     var shortcut = file;
 
-                                    // A target is treated as archived when its path contains the
-                                    // destination, or, for a shared destination, the share name
-                                    // derived from the target's folder. This is a substring test,
-                                    // not a strict path prefix.
-                                    if (target.Contains(task.PathTo) || (b.FileHelpers.isShared(task.PathTo) && target.Contains(b.FileHelpers.getSharedFolderName(b.Path.GetDirectoryName(target)))))
+                                    // A target is treated as archived when it lies under the
+                                    // destination, or, for a shared destination, under its network
+                                    // path.
+                                    if (target.StartsWith(task.PathTo.TrimEnd('\\') + @"\") || (b.FileHelpers.isShared(task.PathTo) && target.StartsWith(b.FileHelpers.getSharedFolderName(task.PathTo) + @"\")))
                                     {
                                         // A missing target may still be in the history, which
                                         // lists restored files by their source path; restoring it
@@ -266,12 +267,12 @@ namespace RalveRo
                                                         History.Historize(pathfrom,task.PathTo);
                                                     }
 
-                                                    fileCounts.restored++;
+                                                    Interlocked.Increment(ref fileCounts.restored);
                                                     fileCounts.listarchived.Add(new { file = newfile.FullName, size = newfile.Length, lastwritetime = newfile.LastWriteTime, result = Program.stringsCatalog.GetString("restored") });
                                                     // Restored volume is the shortcut size minus the
                                                     // file size, so it comes out negative when a file
                                                     // larger than its shortcut comes back.
-                                                    fileCounts.restoredVolume += (shortcut.Length - newfile.Length);
+                                                    Interlocked.Add(ref fileCounts.restoredVolume, (shortcut.Length - newfile.Length));
                                                     logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File restored"), newfile.FullName } });
                                                     // on supprime le répertoire si vide
                                                     try
@@ -307,12 +308,12 @@ namespace RalveRo
                                                 }
                                                 else
                                                 {
-                                                    fileCounts.keptInDestination++;
+                                                    Interlocked.Increment(ref fileCounts.keptInDestination);
                                                 }
                                             }
                                             else
                                             {
-                                                fileCounts.keptInDestination++;
+                                                Interlocked.Increment(ref fileCounts.keptInDestination);
                                                 // A shortcut whose target is still archived counts
                                                 // towards the unpaid file limit like an archived
                                                 // file.
@@ -327,31 +328,31 @@ namespace RalveRo
                                             mutexIO.ReleaseMutex();
                                             if (delete)
                                             {
-                                                fileCounts.deleted++;
+                                                Interlocked.Increment(ref fileCounts.deleted);
                                                 logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Orphan shortcut"), file.FullName, Program.stringsCatalog.GetString("orphan shortcut deleted") + "." } });
                                             }
                                             else
                                             {
-                                                fileCounts.keptInSource++;
+                                                Interlocked.Increment(ref fileCounts.keptInSource);
                                                 logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Orphan shortcut error"), file.FullName, Program.stringsCatalog.GetString("orphan shortcut could not be deleted") + "." } });
                                             }
                                         }
                                         else
                                         {
-                                            fileCounts.keptInSource++;
+                                            Interlocked.Increment(ref fileCounts.keptInSource);
                                             logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Orphan shortcut"), file.FullName, Program.stringsCatalog.GetString("file is an orphan shortcut, not archived") + "." } });
                                         }
 
                                     }
                                     else
                                     {
-                                        fileCounts.keptInSource++;
+                                        Interlocked.Increment(ref fileCounts.keptInSource);
                                         logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Ignored shortcut"), file.FullName, Program.stringsCatalog.GetString("shortcut is not targetting destination folder, ignored") + "." } });
                                     }
                                 }
                                 else
                                 {
-                                    fileCounts.keptInSource++;
+                                    Interlocked.Increment(ref fileCounts.keptInSource);
                                 }
                             }
                             else
@@ -359,11 +360,12 @@ namespace RalveRo
                                 if (_cancelToken.IsCancellationRequested)
                                 {
                                     state.Break();
+                                    return;
                                 }
 
                                 //fichier est un raccourci on ne fait rien
                                 logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
-                                fileCounts.ignored++;
+                                Interlocked.Increment(ref fileCounts.ignored);
                             }
 
                         }
@@ -372,15 +374,16 @@ namespace RalveRo
                             if (_cancelToken.IsCancellationRequested)
                             {
                                 state.Break();
+                                return;
                             }
                             logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } }); ;
-                            fileCounts.ignored++;
+                            Interlocked.Increment(ref fileCounts.ignored);
                         }
                     }
                     catch (Exception e)
                     {
                         Log.Verbose("Erreur lors de l'analyse ou l'archivage d'un fichier : " + e.Message + " (" + file.FullName + ")");
-                        fileCounts.inerror++;
+                        Interlocked.Increment(ref fileCounts.inerror);
                         //liste des fichiers archivés.
                         fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
                         logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File error"), file.FullName, e.Message } });
@@ -398,7 +401,7 @@ namespace RalveRo
                         {
                         }
 
-                        fileCounts.done++;
+                        Interlocked.Increment(ref fileCounts.done);
                     }
                 });
             }

@@ -279,20 +279,18 @@ namespace RalveRo
 
             if (path.Substring(0, 2) == @"\\")
             {
-                // Strips every double backslash, not only the UNC prefix; the first segment is
-                // then the server name.
-                path = path.Replace(@"\\", string.Empty);
                 isunc = true;
             }
-            string[] s = path.Split('\\');
+            // Without its UNC prefix, the first segment of a network path is the server name.
+            string[] s = (isunc ? path.Substring(2) : path).Split('\\');
             string tmppath = string.Empty;
 
-            foreach (string value in s)
+            for (int i = 0; i < s.Length; i++)
             {
+                string value = s[i];
 
-                // Compares by value, so a later segment with the same text as the first is treated
-                // like the first one.
-                if (value != s[0])
+                // Only the first segment is the starting point, whatever the text of the others.
+                if (i > 0)
                 {
                     tmppath = File32Manager.Path.Combine(tmppath, value);
                     if (!File32Manager.Directory.Exists(tmppath))
@@ -302,7 +300,7 @@ namespace RalveRo
                 else
                 {
                     if (isunc)
-                        tmppath = File32Manager.Path.Combine(tmppath, value);
+                        tmppath = @"\\" + value;
                     else
                         tmppath += value;
                 }
@@ -442,8 +440,8 @@ namespace RalveRo
                 // Read-only widens the selection: a file is archived if it matches the dates or is
                 // read-only.
                 toarchive = toarchive || file.IsReadOnly();
-                // Appended whenever the option is on, even if the file is not read only.
-                filesstate += Program.stringsCatalog.GetString("File is read only");
+                if (file.IsReadOnly())
+                    filesstate += Program.stringsCatalog.GetString("File is read only");
             }
             // files in a folder containing one of the keywords are archived
             if (task.FoldersContains.Count > 0)
@@ -640,9 +638,8 @@ namespace RalveRo
         /// <returns></returns>
         protected bool IsFolderExcluded(File32Manager.DirectoryInfo folder)
         {
-            // Case-insensitive substring test, so a folder is excluded when any excluded path
-            // appears anywhere in its full name.
-            return excludedFolders.Any(d => folder.FullName.ToLower().Contains(d.ToLower()));
+            // Case-insensitive: a folder is excluded when it is an excluded path or lies under one.
+            return excludedFolders.Any(d => folder.FullName.ToLower() == d.ToLower() || folder.FullName.ToLower().StartsWith(d.ToLower() + @"\"));
         }
 
         /// <summary>

@@ -156,10 +156,13 @@ namespace RalveRo
 		private void Sourcedirectory_tree_BeforeExpand(object sender, TreeViewCancelEventArgs e)
 		{
 			TreeNode rootnode = e.Node;
-			// Drops the placeholder; children are reread from disk and their ticks rebuilt on
-			// every expand.
-			rootnode.Nodes.Clear();
-			AddNodeDirectory(rootnode.FullPath, ref rootnode);
+			// Only a node still holding its placeholder is filled: the children are read from
+			// disk once, so the ticks given to them are kept when the node is expanded again.
+			if (rootnode.Nodes.Count == 1 && rootnode.Nodes[0].Text == string.Empty)
+			{
+				rootnode.Nodes.Clear();
+				AddNodeDirectory(rootnode.FullPath, ref rootnode);
+			}
 		}
 	}
 }

@@ -85,19 +85,22 @@ namespace RalveRo
                 if (e.Item.Selected)
                 {
                     // Set up background color for selected job
-                    e.Graphics.DrawRectangle(new Pen(borderSelected, 2), new Rectangle(e.Bounds.X + 2, e.Bounds.Y + 2,
-                        width - 3, height - 3));
+                    using (Pen pen = new Pen(borderSelected, 2))
+                        e.Graphics.DrawRectangle(pen, new Rectangle(e.Bounds.X + 2, e.Bounds.Y + 2,
+                            width - 3, height - 3));
                     // The fill is inset by one more pixel than the border, so the 2-pixel
                     // selection border stays visible around it.
-                    e.Graphics.FillRectangle(new SolidBrush(backgroundColorSelected),
-                        new Rectangle(e.Bounds.X + 3, e.Bounds.Y + 3, width - 5, height - 5));
+                    using (SolidBrush brush = new SolidBrush(backgroundColorSelected))
+                        e.Graphics.FillRectangle(brush,
+                            new Rectangle(e.Bounds.X + 3, e.Bounds.Y + 3, width - 5, height - 5));
                 }
                 // If not selected, standard color
                 else
                 {
                     // Set up background color for unselected job
-                    e.Graphics.FillRectangle(new SolidBrush(backgroundColor),
-                        new Rectangle(e.Bounds.X + 2, e.Bounds.Y + 2, width - 3, height - 3));
+                    using (SolidBrush brush = new SolidBrush(backgroundColor))
+                        e.Graphics.FillRectangle(brush,
+                            new Rectangle(e.Bounds.X + 2, e.Bounds.Y + 2, width - 3, height - 3));
                 }
             }
             catch { }
@@ -112,10 +115,12 @@ namespace RalveRo
             {
                 // 86 pixels of the tile width are held back for the name. Each drawing step has
                 // its own empty catch, so one failure does not stop the rest of the tile.
-                e.Graphics.DrawString(TasknameEllipsis(e.Graphics, e.Item.Text, width - (80 + 6)),
-                    new Font(Font.Name, 10, FontStyle.Bold),
-                    new SolidBrush(Theme.TextColor),
-                    new Rectangle(e.Bounds.X + 10 + 3, e.Bounds.Y + 5, width - 10, 30));
+                using (Font font = new Font(Font.Name, 10, FontStyle.Bold))
+                using (SolidBrush brush = new SolidBrush(Theme.TextColor))
+                    e.Graphics.DrawString(TasknameEllipsis(e.Graphics, e.Item.Text, width - (80 + 6)),
+                        font,
+                        brush,
+                        new Rectangle(e.Bounds.X + 10 + 3, e.Bounds.Y + 5, width - 10, 30));
             }
             catch
             {
@@ -141,9 +146,11 @@ namespace RalveRo
                     {
                         // The second subitem starts at Y + 24 and the third at Y + 36: each path
                         // sits 12 pixels below the previous one.
-                        e.Graphics.DrawString(PathEllipsis(e.Graphics, subitem.Text, width - (20 + 6)),
-                            new Font(Font.Name, 8),
-                            new SolidBrush(Color.Gray), new Point(e.Bounds.X + 20 + 3, e.Bounds.Y + 12 * index));
+                        using (Font font = new Font(Font.Name, 8))
+                        using (SolidBrush brush = new SolidBrush(Color.Gray))
+                            e.Graphics.DrawString(PathEllipsis(e.Graphics, subitem.Text, width - (20 + 6)),
+                                font,
+                                brush, new Point(e.Bounds.X + 20 + 3, e.Bounds.Y + 12 * index));
                     }
                     catch
                     {
@@ -237,6 +244,7 @@ namespace RalveRo
                     number--;
                 }
             }
+            fontText.Dispose();
             return subitem;
         }
 
@@ -248,14 +256,15 @@ namespace RalveRo
             sizeText = g.MeasureString(item, fontText);
             int number = item.Length;
             string text = item;
-            // Removes one character per pass and re-measures. The name is measured at size 8,
-            // while it is drawn at size 10 bold.
-            while (sizeText.Width > width)
+            // Removes one character per pass and re-measures, down to the ellipsis alone. The name
+            // is measured at size 8, while it is drawn at size 10 bold.
+            while (sizeText.Width > width && number > 0)
             {
                 number--;
                 text = item.Substring(0, number) + "...";
                 sizeText = g.MeasureString(text, fontText);
             }
+            fontText.Dispose();
             return text;
         }
 

@@ -61,10 +61,11 @@ namespace RalveRo
 
                     if (txtsizeinfo.Width > this.ClientRectangle.Width - txtsize.Width + 4)
                     {
-                        while (txtsizeinfo.Width > this.ClientRectangle.Width - txtsize.Width + 4)
+                        while (infotext.Length > 0 && txtsizeinfo.Width > this.ClientRectangle.Width - txtsize.Width + 4)
                         {
                             // Trims infotext one character at a time until it fits beside the
-                            // percentage; the shortened text is kept for later paints.
+                            // percentage, or is empty on a bar too narrow for any of it; the
+                            // shortened text is kept for later paints.
                             infotext = infotext.Substring(0, infotext.Length - 1);
                             txtsizeinfo = TextRenderer.MeasureText(infotext, this.Font);
                         }

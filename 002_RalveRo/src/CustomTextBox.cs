@@ -29,9 +29,11 @@ namespace RalveRo
 				IntPtr hdc = NativeMethods.GetDC(m.HWnd);
 				if (hdc != IntPtr.Zero)
 				{
-					Graphics g = Graphics.FromHdc(hdc);
-					var rect = new Rectangle(0, 0, this.Width, this.Height);
-					ControlPaint.DrawBorder(g, rect, BorderColor, ButtonBorderStyle.Solid);
+					using (Graphics g = Graphics.FromHdc(hdc))
+					{
+						var rect = new Rectangle(0, 0, this.Width, this.Height);
+						ControlPaint.DrawBorder(g, rect, BorderColor, ButtonBorderStyle.Solid);
+					}
 					m.Result = (IntPtr)1;
 					NativeMethods.ReleaseDC(m.HWnd, hdc);
 				}

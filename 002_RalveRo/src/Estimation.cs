@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Threading;
 using System.Threading.Tasks;
 using b= RalveRo.File32Manager;
 using System.Collections.Concurrent;
@@ -76,16 +77,16 @@ namespace RalveRo
                                 {
                                     fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("to be archived") });
 
-                                    fileCounts.archived++;
-                                    fileCounts.archivedVolume += fi.Length;
+                                    Interlocked.Increment(ref fileCounts.archived);
+                                    Interlocked.Add(ref fileCounts.archivedVolume, fi.Length);
                                 }
                                 else
                                 {
-                                    fileCounts.keptInSource += 1;
+                                    Interlocked.Increment(ref fileCounts.keptInSource);
                                 }
 
                             }
-                            else if (task.CreateShortcut && b.File.isShortcut(fi))
+                            else if ((task.CreateShortcut || task.DeleteOrphan) && b.File.isShortcut(fi))
                             {
 
                                 if (filestorestore || task.DeleteOrphan)
@@ -94,67 +95,67 @@ namespace RalveRo
 
                                     var target = GetTargetFileShortcut(file);
 
-                                    // Only the plain substring test on the destination is made, so
+                                    // Only targets under the destination path are checked, so
                                     // shortcuts that reach the archive through a share name are
                                     // reported as kept in source, and history restores are not
                                     // predicted.
-                                    if (target.Contains(task.PathTo))
+                                    if (target.StartsWith(task.PathTo.TrimEnd('\\') + @"\"))
                                     {
                                         b.FileInfo newfile = new b.FileInfo(target);
                                         if (filestorestore && b.File.Exists(target) && this.IsFileToBeRestored(newfile))
                                         {
                                             fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("to be restored") });
-                                            fileCounts.restored++;
+                                            Interlocked.Increment(ref fileCounts.restored);
                                             // Restored volume here is the full shortcut size and
                                             // the destination gain is shortcut size minus file
                                             // size, which differs from the formula the real run
                                             // uses.
-                                            fileCounts.restoredVolume += (fi.Length);
-                                            fileCounts.archivedVolume += (fi.Length - newfile.Length);
+                                            Interlocked.Add(ref fileCounts.restoredVolume, (fi.Length));
+                                            Interlocked.Add(ref fileCounts.archivedVolume, (fi.Length - newfile.Length));
                                         }
                                         else if(!b.File.Exists(target) && task.DeleteOrphan)
                                         {
                                             fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("to be deleted") });
-                                            fileCounts.deleted++;
+                                            Interlocked.Increment(ref fileCounts.deleted);
                                         }
                                         else if (b.File.Exists(target))
                                         {
-                                            fileCounts.keptInDestination++;
+                                            Interlocked.Increment(ref fileCounts.keptInDestination);
                                             
                                         }
                                         else
                                         {
-                                            fileCounts.keptInSource += 1;
+                                            Interlocked.Increment(ref fileCounts.keptInSource);
                                         }
                                     }
                                     else
                                     {
-                                        fileCounts.keptInSource += 1;
+                                        Interlocked.Increment(ref fileCounts.keptInSource);
                                     }
                                 }
                                 else
                                 {
-                                    fileCounts.keptInSource += 1;
+                                    Interlocked.Increment(ref fileCounts.keptInSource);
                                 }
                             }
                             else
                             {
-                                fileCounts.keptInSource += 1;
+                                Interlocked.Increment(ref fileCounts.keptInSource);
                             }
                         }
                         catch
                         {
                             fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
-                            fileCounts.inerror++;
+                            Interlocked.Increment(ref fileCounts.inerror);
                         }
                     }
                     else
                     {
-                        fileCounts.ignored++;
+                        Interlocked.Increment(ref fileCounts.ignored);
                     }
                     // Done is incremented for excluded files too, so progress reaches the total
                     // number of enumerated files.
-                    fileCounts.done++;
+                    Interlocked.Increment(ref fileCounts.done);
                 });
             }
         }

@@ -57,16 +57,20 @@ namespace RalveRo
                 // add file in history log file
 
                 mutexIO.WaitOne();
-
-                using (StreamWriter sw = System.IO.File.AppendText(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName)))
+                try
                 {
-                    // The pair of lines must stay in this order; lookups find the path line and
-                    // read the copy name from the line before it.
-                    sw.WriteLine("[" + tmpfilename + "]");
-                    sw.WriteLine(file);
+                    using (StreamWriter sw = System.IO.File.AppendText(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName)))
+                    {
+                        // The pair of lines must stay in this order; lookups find the path line and
+                        // read the copy name from the line before it.
+                        sw.WriteLine("[" + tmpfilename + "]");
+                        sw.WriteLine(file);
+                    }
                 }
-
-                mutexIO.ReleaseMutex();
+                finally
+                {
+                    mutexIO.ReleaseMutex();
+                }
 
             }
 
@@ -84,35 +88,40 @@ namespace RalveRo
             if (File32Manager.Directory.Exists(dirhistory))
             {
                 int lineid = -1;
-                // read history log
-                List<string> filelines = System.IO.File.ReadAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName)).ToList();
-                // find tmpfile name
-                lineid = filelines.IndexOf(file);
-
-                // Index 0 would mean no name line before it; lineid - 1 then throws and the catch
-                // leaves the history untouched.
-                if (lineid >= 0)
+                // The log is read and rewritten under the lock, so no entry added meanwhile is lost.
+                mutexIO.WaitOne();
+                try
                 {
-                    try
+                    // read history log
+                    List<string> filelines = System.IO.File.ReadAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName)).ToList();
+                    // find tmpfile name
+                    lineid = filelines.IndexOf(file);
+
+                    // Index 0 would mean no name line before it; lineid - 1 then throws and the catch
+                    // leaves the history untouched.
+                    if (lineid >= 0)
                     {
-                        // delete tmp file asssociated with history
-                        string tmpfilename = filelines[lineid - 1];
-                        int posstart = tmpfilename.IndexOf("[") + 1;
-                        int lenght = tmpfilename.IndexOf("]") - posstart;
-                        string extract = tmpfilename.Substring(posstart, lenght);
-                        File32Manager.File.Delete(File32Manager.Path.Combine(dirhistory, extract));
+                        try
+                        {
+                            // delete tmp file asssociated with history
+                            string tmpfilename = filelines[lineid - 1];
+                            int posstart = tmpfilename.IndexOf("[") + 1;
+                            int lenght = tmpfilename.IndexOf("]") - posstart;
+                            string extract = tmpfilename.Substring(posstart, lenght);
+                            File32Manager.File.Delete(File32Manager.Path.Combine(dirhistory, extract));
 
-                        // delete lines in file
-                        filelines.RemoveAt(lineid);
-                        filelines.RemoveAt(lineid - 1);
+                            // delete lines in file
+                            filelines.RemoveAt(lineid);
+                            filelines.RemoveAt(lineid - 1);
 
-                        mutexIO.WaitOne();
-
-                        System.IO.File.WriteAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName), filelines.ToArray());
-
-                        mutexIO.ReleaseMutex();
+                            System.IO.File.WriteAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName), filelines.ToArray());
+                        }
+                        catch { }
                     }
-                    catch { }
+                }
+                finally
+                {
+                    mutexIO.ReleaseMutex();
                 }
 
             }
@@ -134,53 +143,58 @@ namespace RalveRo
             if (File32Manager.Directory.Exists(dirhistory))
             {
                 int lineid = -1;
-                // read history log
-                List<string> filelines = System.IO.File.ReadAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName)).ToList();
-                // did file exist in history file log
-                lineid = filelines.IndexOf(filetodestination);
-
-                if (lineid >= 0)
+                // The log is read and rewritten under the lock, so no entry added meanwhile is lost.
+                mutexIO.WaitOne();
+                try
                 {
-                    try
+                    // read history log
+                    List<string> filelines = System.IO.File.ReadAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName)).ToList();
+                    // did file exist in history file log
+                    lineid = filelines.IndexOf(filetodestination);
+
+                    if (lineid >= 0)
                     {
-                        // restore original copy from history
-                        string tmpfilename = filelines[lineid - 1];
-
-                        int posstart = tmpfilename.IndexOf("[") + 1;
-                        int lenght = tmpfilename.IndexOf("]") - posstart;
-                        string extract = tmpfilename.Substring(posstart, lenght);
-
-                        // Read before the move because the history copy is gone afterwards.
-                        DateTime originaldatelastmodif = new File32Manager.FileInfo(File32Manager.Path.Combine(dirhistory, extract)).LastWriteTime;
-
-                        FileHelpers.Move(File32Manager.Path.Combine(dirhistory, extract), filetodestination);
-
-                        // check if file was correctly copied before deleting it from history
-                        if (File32Manager.File.Exists(filetodestination))
+                        try
                         {
+                            // restore original copy from history
+                            string tmpfilename = filelines[lineid - 1];
 
-                            try
+                            int posstart = tmpfilename.IndexOf("[") + 1;
+                            int lenght = tmpfilename.IndexOf("]") - posstart;
+                            string extract = tmpfilename.Substring(posstart, lenght);
+
+                            // Read before the move because the history copy is gone afterwards.
+                            DateTime originaldatelastmodif = new File32Manager.FileInfo(File32Manager.Path.Combine(dirhistory, extract)).LastWriteTime;
+
+                            FileHelpers.Move(File32Manager.Path.Combine(dirhistory, extract), filetodestination);
+
+                            // check if file was correctly copied before deleting it from history
+                            if (File32Manager.File.Exists(filetodestination))
                             {
-                                File32Manager.File.SetLastWriteTime(filetodestination, originaldatelastmodif);
+
+                                try
+                                {
+                                    File32Manager.File.SetLastWriteTime(filetodestination, originaldatelastmodif);
+                                }
+                                catch { }
+
+                                // delete lines in file
+                                filelines.RemoveAt(lineid);
+                                // Removes the path line first so index lineid - 1 still points at its
+                                // name line.
+                                filelines.RemoveAt(lineid - 1);
+
+                                System.IO.File.WriteAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName), filelines.ToArray());
+
+                                return true;
                             }
-                            catch { }
-
-                            // delete lines in file
-                            filelines.RemoveAt(lineid);
-                            // Removes the path line first so index lineid - 1 still points at its
-                            // name line.
-                            filelines.RemoveAt(lineid - 1);
-
-                            mutexIO.WaitOne();
-
-                            System.IO.File.WriteAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName), filelines.ToArray());
-
-                            mutexIO.ReleaseMutex();
-
-                            return true;
                         }
+                        catch { }
                     }
-                    catch { }
+                }
+                finally
+                {
+                    mutexIO.ReleaseMutex();
                 }
             }
 
@@ -206,52 +220,56 @@ namespace RalveRo
                     // delete files and entries in log file that are too old
                     DateTime startdate = DateTime.Now.Date.AddDays(nbdays * -1);
 
+                    // The lock is held until the log is rewritten, so no entry added meanwhile is
+                    // lost.
                     mutexIO.WaitOne();
-                    List<string> filelines = System.IO.File.ReadAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName)).ToList();
-                    mutexIO.ReleaseMutex();
-
-                    // Walks backward so removing entries does not shift the lines still to be
-                    // visited.
-                    for (int i = filelines.Count() - 1; i >= 0; i--)
+                    try
                     {
-                        try
-                        {
+                        List<string> filelines = System.IO.File.ReadAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName)).ToList();
 
-                            string filename = filelines.ElementAt(i);
-                            if (filename.Contains("["))
+                        // Walks backward so removing entries does not shift the lines still to be
+                        // visited.
+                        for (int i = filelines.Count() - 1; i >= 0; i--)
+                        {
+                            try
                             {
 
-                                // From "report_20240305141530123.pdf" this takes "20240305141530"
-                                // and rebuilds "2024-03-05"; only the date part is compared.
-                                string parsedate = filename.Substring(filename.IndexOf("_") + 1, 14);
-                                parsedate = parsedate.Substring(0, 4) + "-" + parsedate.Substring(4, 2) + "-" + parsedate.Substring(6, 2);
-                                if (DateTime.Parse(parsedate).Date < startdate)
+                                string filename = filelines.ElementAt(i);
+                                if (filename.Contains("["))
                                 {
 
-                                    int posstart = filename.IndexOf("[") + 1;
-                                    int lenght = filename.IndexOf("]") - posstart;
-                                    string extract = filename.Substring(posstart, lenght);
+                                    // From "report_20240305141530123.pdf" this takes "20240305141530"
+                                    // and rebuilds "2024-03-05"; only the date part is compared.
+                                    string parsedate = filename.Substring(filename.IndexOf("_") + 1, 14);
+                                    parsedate = parsedate.Substring(0, 4) + "-" + parsedate.Substring(4, 2) + "-" + parsedate.Substring(6, 2);
+                                    if (DateTime.Parse(parsedate).Date < startdate)
+                                    {
 
-                                    File32Manager.File.Delete(File32Manager.Path.Combine(dirhistory, extract));
+                                        int posstart = filename.IndexOf("[") + 1;
+                                        int lenght = filename.IndexOf("]") - posstart;
+                                        string extract = filename.Substring(posstart, lenght);
 
-                                    // The path line follows the name line; it is removed first so
-                                    // index i stays valid.
-                                    filelines.RemoveAt(i + 1);
-                                    filelines.RemoveAt(i);
+                                        File32Manager.File.Delete(File32Manager.Path.Combine(dirhistory, extract));
 
-                                    mutexIO.WaitOne();
+                                        // The path line follows the name line; it is removed first so
+                                        // index i stays valid.
+                                        filelines.RemoveAt(i + 1);
+                                        filelines.RemoveAt(i);
 
-                                    // The log is rewritten after each removed entry, so an
-                                    // interrupted cleanup keeps the entries removed so far.
-                                    System.IO.File.WriteAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName), filelines.ToArray());
+                                        // The log is rewritten after each removed entry, so an
+                                        // interrupted cleanup keeps the entries removed so far.
+                                        System.IO.File.WriteAllLines(File32Manager.Path.Combine(dirhistory, AppConfig.HistoryFileName), filelines.ToArray());
+                                    }
 
-                                    mutexIO.ReleaseMutex();
                                 }
-
                             }
-                        }
-                        catch { }
+                            catch { }
 
+                        }
+                    }
+                    finally
+                    {
+                        mutexIO.ReleaseMutex();
                     }
                 }
             }

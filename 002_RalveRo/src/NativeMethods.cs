@@ -14,6 +14,7 @@ namespace RalveRo.Archiver
     {
         internal const int ERROR_SUCCESS = 0;
         internal const int ERROR_ACCESS_DENIED = 5;
+        internal const int ERROR_PATH_NOT_FOUND = 3;
         internal const int FILE_ATTRIBUTE_DIRECTORY = 0x10;
         internal const uint OPEN_ALWAYS = 4;
         internal static readonly IntPtr INVALID_HANDLE_VALUE = new IntPtr(-1);

@@ -41,7 +41,7 @@ namespace RalveRo
                 }
                 if (container is ToolStripMenuItem)
                 {
-                    foreach (ToolStripMenuItem tsmi in (container as ToolStripMenuItem).DropDownItems)
+                    foreach (ToolStripItem tsmi in (container as ToolStripMenuItem).DropDownItems)
                     {
                         res.AddRange(GetAllTranslatableItems(tsmi));
                         res.Add(tsmi);
@@ -232,14 +232,14 @@ namespace RalveRo
             string size = string.Empty;
             if (bytes >= 1024)
             {
-                Int64 kilobytes = (Int64)System.Math.Ceiling((double)(bytes / 1024));
+                Int64 kilobytes = (Int64)System.Math.Ceiling((double)bytes / 1024);
                 if (kilobytes >= 1024)
                 {
-                    Int64 megabytes = (Int64)System.Math.Ceiling((double)(kilobytes / 1024));
+                    Int64 megabytes = (Int64)System.Math.Ceiling((double)kilobytes / 1024);
                     kilobytes -= (megabytes * 1024);
                     if (megabytes >= 1024)
                     {
-                        Int64 gigabytes = (Int64)System.Math.Ceiling((double)(megabytes / 1024));
+                        Int64 gigabytes = (Int64)System.Math.Ceiling((double)megabytes / 1024);
                         megabytes -= (gigabytes * 1024);
                         size = gigabytes.ToString() + Program.stringsCatalog.GetString("Go") + " ";
                     }

@@ -559,11 +559,18 @@ namespace RalveRo
                             if (Button_testCheckEmail != null)
                             {
                                 // The delegate runs off the UI thread, so the button text is
-                                // restored through Invoke on the thread that owns the button.
-                                Button_testCheckEmail.Invoke((MethodInvoker)(() =>
+                                // restored through Invoke on the thread that owns the button,
+                                // unless the form has been closed meanwhile.
+                                try
                                 {
-                                    Button_testCheckEmail.Text = originalButtonText;
-                                }));
+                                    Button_testCheckEmail.Invoke((MethodInvoker)(() =>
+                                    {
+                                        Button_testCheckEmail.Text = originalButtonText;
+                                    }));
+                                }
+                                catch (System.InvalidOperationException)
+                                {
+                                }
                             }
                         });
                         t.Start();

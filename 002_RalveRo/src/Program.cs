@@ -70,12 +70,12 @@ namespace RalveRo
             if (settings.Language == string.Empty)
             {
                 string appLanguage = appDefaultLanguage.TwoLetterISOLanguageName;
-                settings.Language = "fr";
+                settings.Language = appLanguage;
                 UserSettings.Save(settings);
             }
 
             // An unknown culture name in the settings throws. The catch falls back to the culture
-            // the thread started with.
+            // the thread started with, which the settings then name for this run.
             try
             {
                 CultureInfo culture = new CultureInfo(settings.Language);
@@ -86,10 +86,10 @@ namespace RalveRo
             {
                 Thread.CurrentThread.CurrentCulture = appDefaultLanguage;
                 Thread.CurrentThread.CurrentUICulture = appDefaultLanguage;
+                settings.Language = appDefaultLanguage.Name;
             }
 
-            // The comparison uses the applied culture, not the stored setting. If the stored name
-            // was rejected, the catalog may still be built from settings.Language.
+            // The comparison uses the applied culture, whose name settings.Language now holds.
             if (Thread.CurrentThread.CurrentCulture.TwoLetterISOLanguageName != defaultLanguage)
             {
                 translated = true;
@@ -177,9 +177,8 @@ namespace RalveRo
             catch (Exception ex)
             {
                 errorAppInit = true;
-                // If Init failed before the catalog was built, stringsCatalog can still be null at
-                // this point.
-                new NiException(stringsCatalog.GetString("Error while initializing") + " " + AppConfig.ProductName, ex, MethodBase.GetCurrentMethod());
+                // If Init failed before the catalog was built, the message is given untranslated.
+                new NiException((stringsCatalog ?? new Catalog()).GetString("Error while initializing") + " " + AppConfig.ProductName, ex, MethodBase.GetCurrentMethod());
             }
             #endregion
 
@@ -332,6 +331,10 @@ namespace RalveRo
 
                         Application.EnableVisualStyles();
 
+                        // This must run before the first window, the loading form, is created.
+                        // Moving it after would throw.
+                        Application.SetCompatibleTextRenderingDefault(false);
+
                         // The loading form covers the licence check. It is closed before the main
                         // loop starts.
                         LoadingForm.ShowLoading();
@@ -341,10 +344,6 @@ namespace RalveRo
                         {
                             paidVersion = true;
                         }
-
-                        // This must run before the first window is created by Application.Run.
-                        // Moving it after would throw.
-                        Application.SetCompatibleTextRenderingDefault(false);
 
                         LoadingForm.CloseForm();
 

@@ -3,6 +3,7 @@ using RalveRo.File32Manager;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace RalveRo
@@ -98,13 +99,13 @@ namespace RalveRo
                                     logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("History folder moved"), adhHistoryOld, " to " + adhHistoryNew }));
                                 }
 
-                                // Files are moved in parallel, so current_file and the counter
-                                // increments race between threads.
+                                // Files are moved in parallel: current_file shows one of them,
+                                // and the counters are updated through Interlocked.
                                 Parallel.ForEach(newSource, (file, state) =>
                                 {
-                                    // Break stops new iterations from starting, but the running
-                                    // one continues to the move.
-                                    if (_cancelToken.IsCancellationRequested) state.Break();
+                                    // Break stops new iterations from starting; the running one
+                                    // returns before the move.
+                                    if (_cancelToken.IsCancellationRequested) { state.Break(); return; }
 
                                     try
                                     {
@@ -192,11 +193,11 @@ namespace RalveRo
                                     {
                                         // Any failure counts as an error and the file is left in
                                         // place, while done is still counted in finally.
-                                        fileCounts.inerror++;
+                                        Interlocked.Increment(ref fileCounts.inerror);
                                     }
                                     finally
                                     {
-                                        fileCounts.done++;
+                                        Interlocked.Increment(ref fileCounts.done);
                                     }
                                 });
 
@@ -233,7 +234,7 @@ namespace RalveRo
                             {
                                 try
                                 {
-                                    if (_cancelToken.IsCancellationRequested) state.Break();
+                                    if (_cancelToken.IsCancellationRequested) { state.Break(); return; }
 
                                     current_file = file.FullName;
 
@@ -267,11 +268,11 @@ namespace RalveRo
                                 }
                                 catch
                                 {
-                                    fileCounts.inerror++;
+                                    Interlocked.Increment(ref fileCounts.inerror);
                                 }
                                 finally
                                 {
-                                    fileCounts.done++;
+                                    Interlocked.Increment(ref fileCounts.done);
                                 }
                             });
                         }

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
+using System.Threading;
 using System.Threading.Tasks;
 using RalveRo.Templates;
 using RalveRo.File32Manager;
@@ -233,18 +234,16 @@ namespace RalveRo
               ;
 
               // Files are restored concurrently, so current_file and the fileCounts fields are
-              // updated from several threads at once; the counters are plain increments, with no
-              // synchronization in this method.
+              // updated from several threads at once; the counters through Interlocked.
               Parallel.ForEach(files, (file, state) =>
               {
                 try
                 {
                   current_file = file.FullName;
 
-                  // Break stops new iterations from starting, but this iteration still goes on to
-                  // restore its file, so a cancelled run can still move one more file per active
-                  // thread.
-                  if (_cancelToken.IsCancellationRequested) state.Break();
+                  // Break stops new iterations from starting, and this iteration returns before
+                  // restoring its file.
+                  if (_cancelToken.IsCancellationRequested) { state.Break(); return; }
 
 
                   // The shortcut sits where the file was archived from, with ".lnk" appended, e.g.
@@ -278,35 +277,35 @@ namespace RalveRo
                     // before the move, so they describe the file as it was in the archive.
                     fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("restored") });
 
-                    fileCounts.restored++;
+                    Interlocked.Increment(ref fileCounts.restored);
                     // The restore is counted as undoing an archive, so the archived count and
                     // volume go down by this file, and they can go below zero when nothing was
                     // counted as archived in this run.
-                    fileCounts.archived--;
-                    fileCounts.archivedVolume -= file.Length;
+                    Interlocked.Decrement(ref fileCounts.archived);
+                    Interlocked.Add(ref fileCounts.archivedVolume, -file.Length);
                     logmanager.AddLine(new LogLine("Entry", Program.stringsCatalog.GetString("File restored"), file.FullName));
                   }
 
                   // Move operation unsuccessful
                   else
                   {
-                    fileCounts.inerror++;
+                    Interlocked.Increment(ref fileCounts.inerror);
                     fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
 
-                    fileCounts.keptInDestination++;
+                    Interlocked.Increment(ref fileCounts.keptInDestination);
                     logmanager.AddError(new LogLine("Entry", Program.stringsCatalog.GetString("Error"), file.FullName));
                   }
                 }
                 catch (Exception ex)
                 {
-                  fileCounts.keptInDestination++;
+                  Interlocked.Increment(ref fileCounts.keptInDestination);
                   logmanager.AddError(new LogLine("Entry", Program.stringsCatalog.GetString("Error"), file.FullName, ex.Message));
                   fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
                 }
 
                 // Every file counts as done, whether it was restored or failed, so progress
                 // reaches the total even with errors.
-                fileCounts.done++;
+                Interlocked.Increment(ref fileCounts.done);
               });
 
               // After a cancel, the folder is left as is, because files may still remain in it.

@@ -137,11 +137,9 @@ namespace RalveRo {
 			// Renaming to the same safe name does nothing but still returns true.
 			if (this.path != file) {
 				if (File.Exists(file)) return false;
-				// If the move fails, the path keeps its old value, yet the logs and scheduled
-				// tasks below are still renamed and true is returned.
-				if (FileHelpers.Move(this.path, file)) {
-					this.path = file;
-				}
+				// A move that fails leaves the logs and scheduled tasks under the old name.
+				if (!FileHelpers.Move(this.path, file)) return false;
+				this.path = file;
 				string logOldPath = RalveRo.File32Manager.Path.Combine(Program.settings.LogPath, taskOldName);
 				string logNewPath = RalveRo.File32Manager.Path.Combine(Program.settings.LogPath, taskNewName);
 				// The log folder moves only when the target name has no folder yet, so existing

@@ -36,8 +36,7 @@ namespace RalveRo
 
         private void ValidateEmailTo()
         {
-            // Empty text is skipped, so the button and error keep whatever state the last check
-            // left.
+            // Empty text shows no error, but disables Send.
             if (textbox_emailTo.Text != string.Empty)
             {
                 if (!Validators.ValidEmail(textbox_emailTo.Text))
@@ -50,6 +49,10 @@ namespace RalveRo
                 textbox_emailTo.IsValid();
                 errorProvider.SetError(textbox_emailTo, String.Empty);
                 Button_SendEmailTest.Enabled = true;
+            }
+            else
+            {
+                Button_SendEmailTest.Enabled = false;
             }
         }
 
@@ -67,12 +70,15 @@ namespace RalveRo
                 // Sets the handler to not pass the character to the control.
                 e.Handled = true;
             }
-            // KeyPress fires before the typed character reaches Text, so this check sees the text
-            // without the key just pressed.
-            if (textbox_emailTo.Text.Contains("@") && textbox_emailTo.Text.Contains("."))
+            // KeyPress fires before the typed character reaches Text, so the text is checked once
+            // the key has been applied.
+            BeginInvoke((MethodInvoker)delegate ()
             {
-                ValidateEmailTo();
-            }
+                if (textbox_emailTo.Text.Contains("@") && textbox_emailTo.Text.Contains("."))
+                {
+                    ValidateEmailTo();
+                }
+            });
         }
     }
 }

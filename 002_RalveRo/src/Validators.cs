@@ -34,14 +34,20 @@ namespace RalveRo
             }
             else
             {
-                Type type1 = object1.GetType();
-                Type type2 = object2.GetType();
+                Type type1 = object1?.GetType();
+                Type type2 = object2?.GetType();
                 // With dynamic operands the == operator is chosen at run time from the actual
                 // types. Numbers compare by value, and a string paired with a non-string lands
-                // here.
-                if(object1 == object2)
+                // here: with no == between the two types, the values differ.
+                try
                 {
-                    return false;
+                    if(object1 == object2)
+                    {
+                        return false;
+                    }
+                }
+                catch (Microsoft.CSharp.RuntimeBinder.RuntimeBinderException)
+                {
                 }
             }
             return true;
@@ -82,7 +88,7 @@ namespace RalveRo
 
         public static bool ValidEmail(string text)
         {
-            Regex r = new Regex(@"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?");
+            Regex r = new Regex(@"[a-z0-9!#$%&'*+/=?^_`{|}~-]+(?:\.[a-z0-9!#$%&'*+/=?^_`{|}~-]+)*@(?:[a-z0-9](?:[a-z0-9-]*[a-z0-9])?\.)+[a-z0-9](?:[a-z0-9-]*[a-z0-9])?", RegexOptions.IgnoreCase);
             // The pattern is the first check. The address must also parse as a MailAddress below.
             if (r.IsMatch(text) == false)
             {

@@ -44,6 +44,7 @@ typedef struct {
 #define FILE_ATTRIBUTE_DIRECTORY 0x10
 #define FILE_ATTRIBUTE_NORMAL 0x80
 #define OPEN_EXISTING 3
+#define GENERIC_WRITE 0x40000000
 /* Far above any descriptor number, so Mono's own close of a SafeFileHandle finds nothing. */
 #define HANDLE_BASE 0x40000000
 #define HANDLE_SLOTS 256
@@ -341,6 +342,12 @@ HANDLE CreateFileW(const WCHAR *lpFileName, DWORD dwDesiredAccess, DWORD dwShare
     if(dwCreationDisposition == OPEN_EXISTING || dwCreationDisposition > 5)
     {
         if(stat(path, &st) != 0) { fail(path, errno); return INVALID_HANDLE_VALUE; }
+        /* As on Windows, a read-only file refuses write access, whoever asks. */
+        if((dwDesiredAccess & GENERIC_WRITE) && S_ISREG(st.st_mode) && !(st.st_mode & S_IWUSR))
+        {
+            fail(path, EACCES);
+            return INVALID_HANDLE_VALUE;
+        }
     }
     else
     {

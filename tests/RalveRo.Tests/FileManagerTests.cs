@@ -92,6 +92,19 @@ namespace RalveRo.Tests
             Assert.True(Directory.Delete(nested, false));
             Assert.True(Directory.Delete(Path.Combine(root, "a"), true));
             Assert.False(Directory.Exists(Path.Combine(root, "a")));
+
+            // A relative path whose folders share a name gets each of its levels.
+            string current = System.IO.Directory.GetCurrentDirectory();
+            System.IO.Directory.SetCurrentDirectory(root);
+            try
+            {
+                Directory.CreateDirectory(@"rep\rep", true);
+            }
+            finally
+            {
+                System.IO.Directory.SetCurrentDirectory(current);
+            }
+            Assert.True(Directory.Exists(Path.Combine(root, "rep", "rep")));
         }
 
         [Fact]
@@ -109,6 +122,8 @@ namespace RalveRo.Tests
             var info = new FileInfo(deep);
             info.Attributes = info.Attributes | System.IO.FileAttributes.ReadOnly;
             Assert.True(new FileInfo(deep).IsReadOnly());
+            File.SetLastWriteTime(deep, time.AddDays(1));
+            Assert.Equal(time.AddDays(1), File.GetLastWriteTime(deep));
             info.Attributes = System.IO.FileAttributes.Normal;
             Assert.False(new FileInfo(deep).IsReadOnly());
         }
@@ -123,6 +138,14 @@ namespace RalveRo.Tests
             Assert.Empty(Directory.GetFileListInfo(missing, "*.*", true, false));
             Assert.False(File.Exists(missing));
             Assert.False(Directory.Exists(missing));
+            Assert.True(FileHelpers.ContainsSystemDirectory(Path.Combine(top, "missing")));
+        }
+
+        [Fact]
+        public void NetworkPaths_AreOnTheSameMachineOnlyWithTheSameServer()
+        {
+            Assert.False(FileHelpers.onSameMachineNetwork(@"\\srv1\share\a.txt", @"\\srv2\share\a.txt"));
+            Assert.True(FileHelpers.onSameMachineNetwork(@"\\srv1\share\a.txt", @"\\srv1\other\b.txt"));
         }
 
         [Fact]

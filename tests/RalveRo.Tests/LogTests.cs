@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
 using NGettext;
 using Xunit;
 
@@ -82,7 +84,7 @@ namespace RalveRo.Tests
             relocate.Start();
             Assert.True(File.Exists(Path.Combine(newFolder, "a", "b", "f.txt")));
             string log = File.ReadAllText(relocate.logmanager.logPath);
-            Assert.Contains("<td width='250'>New destination folder</td><td witdh='450'>" + newFolder + "</td>", log);
+            Assert.Contains("<td width='250'>New destination folder</td><td width='450'>" + newFolder + "</td>", log);
             Assert.Contains("<td>File moved</td>", log);
         }
 
@@ -120,6 +122,82 @@ namespace RalveRo.Tests
             archive.Start();
             Assert.Contains("has been restored from history", File.ReadAllText(archive.logmanager.logPath));
             Assert.True(File.Exists(Path.Combine(task.PathFrom, "a", "b", "f.txt")) || File.Exists(archived));
+        }
+            [Fact]
+        public void ParallelRunsCountEveryFile()
+        {
+            const int count = 3000;
+            TaskClass task = Prepare();
+            for (int i = 0; i < count; i++)
+                File.WriteAllText(Path.Combine(task.PathFrom, i + ".txt"), "data");
+            var estimation = new Estimation(task);
+            estimation.Start();
+            Assert.Equal(count + 1, estimation.fileCounts.archived);
+            Assert.Equal(count + 1, estimation.fileCounts.done);
+            Assert.Equal(4L * (count + 1), estimation.fileCounts.archivedVolume);
+
+            foreach (string file in Directory.GetFiles(task.PathFrom))
+                File.Move(file, Path.Combine(task.PathTo, Path.GetFileName(file)));
+            var restoration = new Restoration(task);
+            restoration.Start();
+            Assert.Equal(count, restoration.fileCounts.restored);
+            Assert.Equal(count, restoration.fileCounts.done);
+
+            foreach (string file in Directory.GetFiles(task.PathFrom))
+                File.Move(file, Path.Combine(task.PathTo, Path.GetFileName(file)));
+            string newFolder = Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(task.PathTo), "new")).FullName;
+            var relocate = new Relocate(new object[] { task, newFolder, true, false });
+            relocate.Start();
+            Assert.Equal(count, Directory.GetFiles(newFolder).Length);
+            Assert.Equal(count, relocate.fileCounts.done);
+        }
+
+        [Fact]
+        public void OrphanShortcutIsDeletedWhenNoShortcutIsCreated()
+        {
+            TaskClass task = Prepare();
+            task.DeleteOrphan = true;
+            string orphan = Path.Combine(task.PathFrom, "gone.txt.lnk");
+            File.WriteAllText(orphan, task.PathTo + @"\gone.txt");
+
+            var archive = new Archive(task);
+            archive.Start();
+            Assert.False(File.Exists(orphan));
+            Assert.Equal(1, archive.fileCounts.deleted);
+        }
+
+        [Fact]
+        public void ShortcutToASiblingOfTheArchiveIsNotItsTarget()
+        {
+            TaskClass task = Prepare();
+            task.CreateShortcut = task.DeleteOrphan = true;
+            task.EndDate = new DateTime(2000, 1, 1);
+            string sibling = task.PathTo + @"2\keep.txt";
+            Directory.CreateDirectory(task.PathTo + "2");
+            File.WriteAllText(sibling, "mine");
+            string shortcut = Path.Combine(task.PathFrom, "keep.txt.lnk");
+            File.WriteAllText(shortcut, sibling);
+            Directory.CreateDirectory(Path.Combine(task.PathTo, "x"));
+            File.WriteAllText(Path.Combine(task.PathTo, "x", "new.txt"), "to restore");
+
+            var estimation = new Estimation(task);
+            estimation.Start();
+            Assert.Equal(0, estimation.fileCounts.restored);
+            new Archive(task).Start();
+            Assert.True(File.Exists(sibling));
+            Assert.True(File.Exists(shortcut));
+        }
+
+        [Fact]
+        public void HistoryIsFreedForOthersWhenItsLogCannotBeWritten()
+        {
+            TaskClass task = Prepare();
+            string file = Path.Combine(task.PathFrom, "a", "b", "f.txt");
+            Directory.CreateDirectory(RalveRo.File32Manager.Path.Combine(task.PathTo, AppConfig.HistoryFolderName, AppConfig.HistoryFileName));
+
+            Assert.ThrowsAny<Exception>(() => History.Historize(file, task.PathTo));
+            Task other = Task.Run(() => Assert.ThrowsAny<Exception>(() => History.Historize(file, task.PathTo)));
+            Assert.True(other.Wait(10000));
         }
     }
 }

@@ -518,7 +518,8 @@ namespace RalveRo.File32Manager
 
             if(low < 0)
             {
-                num = (high << 32) - low;
+                // A low half given signed is read as its unsigned 32 bits.
+                num = (high << 32) + (low & 0xFFFFFFFFL);
             }
             else
             {
@@ -529,9 +530,9 @@ namespace RalveRo.File32Manager
         }
 
         /// <summary>
-        /// Always throws. Access denied and a zero error code raise UnauthorizedAccessException,
-        /// and every other code raises Exception. The message is the system error text followed by
-        /// extra.
+        /// Always throws. Access denied and a zero error code raise UnauthorizedAccessException, a
+        /// missing path DirectoryNotFoundException, and every other code raises Exception. The
+        /// message is the system error text followed by extra.
         /// </summary>
         public static void GetLastErrorAndThrowIfFailed(string extra)
         {
@@ -540,6 +541,9 @@ namespace RalveRo.File32Manager
                 case NativeMethods.ERROR_SUCCESS:
                 case NativeMethods.ERROR_ACCESS_DENIED:
                     throw new UnauthorizedAccessException(new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error()).Message + " : " + extra);
+
+                case NativeMethods.ERROR_PATH_NOT_FOUND:
+                    throw new DirectoryNotFoundException(new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error()).Message + " : " + extra);
 
                 default:
                     throw new Exception(new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error()).Message + " : " + extra);
@@ -552,22 +556,26 @@ namespace RalveRo.File32Manager
 
         /// <summary>
         /// With recursive set, each level of the path is created in turn, starting from the root.
-        /// Example: "C:\a\b" checks "C:", then "C:\a", then "C:\a\b".
+        /// Example: "C:\a\b" checks "C:", then "C:\a", then "C:\a\b". A network path starts from
+        /// its share: "\\srv\share\a" checks "\\srv\share", then "\\srv\share\a".
         /// </summary>
         public static void CreateDirectory(string directory, bool recursive = false)
         {
             if(recursive)
             {
-                List<string> tree = directory.Split('\\').ToList();
+                bool unc = directory.StartsWith(@"\\");
+                List<string> tree = (unc ? directory.Substring(2) : directory).Split('\\').ToList();
 
-                string parent = tree[0];
+                // The server and its share are one level, which cannot be created.
+                int first = unc ? 1 : 0;
+                string parent = unc ? @"\\" + tree[0] + @"\" + tree[1] : tree[0];
 
-                foreach(string folder in tree)
+                for(int level = first; level < tree.Count; level++)
                 {
                     // The first element is already the starting parent.
-                    if(folder != parent)
+                    if(level > first)
                     {
-                        parent = parent + @"\" + folder;
+                        parent = parent + @"\" + tree[level];
                     }
 
                     if(!Directory.Exists(parent))
@@ -755,15 +763,16 @@ namespace RalveRo.File32Manager
         {
             bool setdate = false;
 
-            // This opens an existing file or folder for write access. The 0x02000000 flag is
-            // needed so that a folder handle can be opened.
+            // This opens an existing file or folder with the right to write its attributes only,
+            // which a read-only file grants too. The 0x02000000 flag is needed so that a folder
+            // handle can be opened.
             using(SafeFileHandle hfile = NativeMethods.CreateFile(
                 GetWin32Path(path),
-                0x40000000,
+                NativeMethods.Win32Consts.FILE_WRITE_ATTRIBUTES,
                 0x00000001,
                 IntPtr.Zero,
                 0x00000003,
-                NativeMethods.Win32Consts.FILE_WRITE_ATTRIBUTES | 0x02000000,
+                0x02000000,
                 IntPtr.Zero
                   ))
             {
@@ -918,7 +927,8 @@ namespace RalveRo.File32Manager
 
                     string netpath = @"\\" + System.IO.Path.Combine(Environment.MachineName, sharedfolder.Value);
 
-                    string extrapart = localpath.Replace(sharedfolder.Key, string.Empty);
+                    // Without its leading separator, so that Combine keeps the network path.
+                    string extrapart = localpath.Replace(sharedfolder.Key, string.Empty).TrimStart('\\');
 
                     extrapart = System.IO.Path.Combine(netpath, extrapart);
                     
@@ -1164,8 +1174,8 @@ namespace RalveRo.File32Manager
         }
 
         /// <summary>
-        /// Two local paths count as the same machine. Two network paths are compared by the text
-        /// before their first "\\".
+        /// Two local paths count as the same machine. Two network paths are compared by their
+        /// server name, the text between the leading "\\" and the next "\".
         /// </summary>
         public static bool onSameMachineNetwork(string path1,string path2)
         {
@@ -1179,8 +1189,8 @@ namespace RalveRo.File32Manager
 
             if(isOnNetwork(cpath1) && isOnNetwork(cpath2))
             {
-                string sresource1 = cpath1.Substring(0,cpath1.IndexOf(@"\\"));
-                string sresource2 = cpath2.Substring(0, cpath2.IndexOf(@"\\"));
+                string sresource1 = cpath1.Substring(2).Split('\\')[0];
+                string sresource2 = cpath2.Substring(2).Split('\\')[0];
 
                 if(sresource1 == sresource2)
                 {

@@ -22,9 +22,9 @@ namespace RalveRo.Templates
             {
                 if (errorclass)
                 {
-                    return String.Format("<tr class='error'><td width='250'>{0}</td><td witdh='450'>{1}</td></tr>", args);
+                    return String.Format("<tr class='error'><td width='250'>{0}</td><td width='450'>{1}</td></tr>", args);
                 }
-                return String.Format("<tr><td width='250'>{0}</td><td witdh='450'>{1}</td></tr>", args);
+                return String.Format("<tr><td width='250'>{0}</td><td width='450'>{1}</td></tr>", args);
             }
             else
             {
