@@ -51,18 +51,18 @@ namespace RalveRo
 				if ((item.Attributes & System.IO.FileAttributes.Hidden) != System.IO.FileAttributes.Hidden || !FileHelpers.IsSystemDirectory(item.FullName))
 				{
 					TreeNode subnode = node.Nodes.Add(item.Name);
-					bool cached = true;
+					bool isChecked = true;
 					// Folders already excluded start unticked, and an unticked parent unticks all
 					// its new children.
 					if (resultFolders.Contains(item.FullName))
 					{
-						cached = false;
+						isChecked = false;
 					}
 					else if (!node.Checked)
 					{
-						cached = false;
+						isChecked = false;
 					}
-					subnode.Checked = cached;
+					subnode.Checked = isChecked;
 					StyleNode(ref subnode, item.FullName);
 					try
 					{
@@ -72,7 +72,7 @@ namespace RalveRo
 							// BeforeExpand replaces it. It takes its parent's tick, so NodesToList
 							// does not list it as an unticked folder. A failure here leaves the
 							// folder with no arrow.
-							subnode.Nodes.Add(string.Empty).Checked = cached;
+							subnode.Nodes.Add(string.Empty).Checked = isChecked;
 						}
 					}
 					catch
@@ -155,13 +155,13 @@ namespace RalveRo
 
 		private void Sourcedirectory_tree_BeforeExpand(object sender, TreeViewCancelEventArgs e)
 		{
-			TreeNode rootnode = e.Node;
+			TreeNode expandedNode = e.Node;
 			// Only a node still holding its placeholder is filled: the children are read from
 			// disk once, so the ticks given to them are kept when the node is expanded again.
-			if (rootnode.Nodes.Count == 1 && rootnode.Nodes[0].Text == string.Empty)
+			if (expandedNode.Nodes.Count == 1 && expandedNode.Nodes[0].Text == string.Empty)
 			{
-				rootnode.Nodes.Clear();
-				AddNodeDirectory(rootnode.FullPath, ref rootnode);
+				expandedNode.Nodes.Clear();
+				AddNodeDirectory(expandedNode.FullPath, ref expandedNode);
 			}
 		}
 	}

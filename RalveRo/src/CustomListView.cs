@@ -218,28 +218,27 @@ namespace RalveRo
                         break;
                     }
                     // number / 2 is integer division, so Floor has nothing left to round.
-                    double item_double = Math.Floor((double)(number / 2));
-                    int code_item = (int)item_double;
-                    int code_item2 = code_item + (splitItems.Count() - number);
-                    if (code_item == code_item2)
+                    int start = (int)Math.Floor((double)(number / 2));
+                    int end = start + (splitItems.Count() - number);
+                    if (start == end)
                     {
                         // When they would be equal, at least one middle part is dropped, so the
                         // ellipsis replaces something.
-                        code_item2 = code_item2 + 1;
+                        end = end + 1;
                     }
-                    if (code_item < 1)
+                    if (start < 1)
                     {
-                        code_item = 1;
+                        start = 1;
                     }
                     // When the end index is clamped to the part count, nothing is appended after
                     // the ellipsis.
-                    if (code_item2 > splitItems.Count())
+                    if (end > splitItems.Count())
                     {
-                        code_item2 = splitItems.Count();
+                        end = splitItems.Count();
                     }
-                    subitem = string.Join("\\", splitItems, 0, code_item);
+                    subitem = string.Join("\\", splitItems, 0, start);
                     subitem += "\\...\\";
-                    subitem += string.Join("\\", splitItems, code_item2, splitItems.Count() - code_item2);
+                    subitem += string.Join("\\", splitItems, end, splitItems.Count() - end);
                     sizeText = g.MeasureString(subitem, fontText);
                     number--;
                 }

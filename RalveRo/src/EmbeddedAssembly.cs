@@ -62,8 +62,8 @@ public class EmbeddedAssembly
             // rewritten.
             if (File.Exists(tempFile))
             {
-                byte[] bb = File.ReadAllBytes(tempFile);
-                string fileHash2 = BitConverter.ToString(sha1.ComputeHash(bb)).Replace("-", string.Empty);
+                byte[] tempFileBytes = File.ReadAllBytes(tempFile);
+                string fileHash2 = BitConverter.ToString(sha1.ComputeHash(tempFileBytes)).Replace("-", string.Empty);
 
                 if (fileHash == fileHash2)
                 {

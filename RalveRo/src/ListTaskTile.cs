@@ -23,10 +23,8 @@ namespace RalveRo
 			this.pathDestination = task.Task.PathTo;
             // The three leading spaces pad the path columns; the raw paths stay in pathSource and
             // pathDestination.
-            ListViewItem.ListViewSubItem LVItem = new ListViewItem.ListViewSubItem { Text = "   " + pathSource };
-			this.SubItems.Add(LVItem);
-            ListViewItem.ListViewSubItem LVItem2 = new ListViewItem.ListViewSubItem { Text = "   " + pathDestination };
-			this.SubItems.Add(LVItem2);
+			this.SubItems.Add(new ListViewItem.ListViewSubItem { Text = "   " + pathSource });
+			this.SubItems.Add(new ListViewItem.ListViewSubItem { Text = "   " + pathDestination });
 			this.BackColor = backColor;
 		}
 	}

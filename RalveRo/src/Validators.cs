@@ -66,11 +66,9 @@ namespace RalveRo
 
         public static bool IsNullOrEmpty(dynamic objet)
         {
-            dynamic Objet = IsNull(objet);
-
             // Only strings are tested for blankness. Any other non-null value, such as 0, counts
             // as present.
-            if (Objet || (objet is string && Empty((string)objet)))
+            if (IsNull(objet) || (objet is string && Empty((string)objet)))
             {
                 return true;
             }
@@ -98,7 +96,7 @@ namespace RalveRo
             {
                 // The constructor throws FormatException for malformed addresses, and that
                 // exception becomes false.
-                MailAddress m = new System.Net.Mail.MailAddress(text);
+                new System.Net.Mail.MailAddress(text);
 
                 return true;
             }

@@ -78,9 +78,8 @@ namespace RalveRo.File32Manager
                 // The rest of the path after its root is taken from the full path. Example:
                 // "Z:\docs\a.txt" mapped to "\\srv\share" gives "\\srv\share\docs\a.txt".
                 string restpath   = Path.GetFullPath(dir).Substring(Path.GetPathRoot(dir).Length);
-                string normalpath = Path.Combine(resultpath, restpath);
 
-                return normalpath;
+                return Path.Combine(resultpath, restpath);
             }
             else
             {
@@ -782,27 +781,27 @@ namespace RalveRo.File32Manager
                     return setdate;
                 }
 
-                var cre = new System.Runtime.InteropServices.ComTypes.FILETIME();
-                var acc = new System.Runtime.InteropServices.ComTypes.FILETIME();
-                var wri = new System.Runtime.InteropServices.ComTypes.FILETIME();
+                var creationFileTime = new System.Runtime.InteropServices.ComTypes.FILETIME();
+                var accessFileTime = new System.Runtime.InteropServices.ComTypes.FILETIME();
+                var writeFileTime = new System.Runtime.InteropServices.ComTypes.FILETIME();
 
                 // A default DateTime leaves its FILETIME at zero.
                 if(creationtime != new DateTime())
                 {
-                    cre = ConvertDateTimeToFileTime(creationtime);
+                    creationFileTime = ConvertDateTimeToFileTime(creationtime);
                 }
 
                 if(accesstime != new DateTime())
                 {
-                    acc = ConvertDateTimeToFileTime(accesstime);
+                    accessFileTime = ConvertDateTimeToFileTime(accesstime);
                 }
 
                 if(writetime != new DateTime())
                 {
-                    wri = ConvertDateTimeToFileTime(writetime);
+                    writeFileTime = ConvertDateTimeToFileTime(writetime);
                 }
 
-                setdate = NativeMethods.SetFileTime(hfile, ref cre, ref acc, ref wri);
+                setdate = NativeMethods.SetFileTime(hfile, ref creationFileTime, ref accessFileTime, ref writeFileTime);
                 if(!setdate)
                 {
                     FileHelpers.GetLastErrorAndThrowIfFailed(FileHelpers.GetNormalPath(path));
@@ -861,7 +860,7 @@ namespace RalveRo.File32Manager
 
             foreach(Environment.SpecialFolder special in Enum.GetValues(typeof(Environment.SpecialFolder)))
             {
-                if(path.ToLower() == Environment.GetFolderPath(special).ToString().ToLower())
+                if(path.ToLower() == Environment.GetFolderPath(special).ToLower())
                 {
                     return true;
                 }
@@ -930,9 +929,7 @@ namespace RalveRo.File32Manager
                     // Without its leading separator, so that Combine keeps the network path.
                     string extrapart = localpath.Replace(sharedfolder.Key, string.Empty).TrimStart('\\');
 
-                    extrapart = System.IO.Path.Combine(netpath, extrapart);
-                    
-                    return extrapart;
+                    return System.IO.Path.Combine(netpath, extrapart);
                 }
             }
             catch { }
@@ -1007,16 +1004,16 @@ namespace RalveRo.File32Manager
         /// </summary>
         public static string getFileSharedPath(string file)
         {
-            string folderpath = string.Empty;
+            string sharedFilePath = string.Empty;
 
-            string foldername = getSharedFolderName(Path.GetDirectoryName(file));
+            string sharedFolderPath = getSharedFolderName(Path.GetDirectoryName(file));
             
-            if (foldername != string.Empty)
+            if (sharedFolderPath != string.Empty)
             {
-                folderpath = Path.Combine(foldername, Path.GetFileName(file));
+                sharedFilePath = Path.Combine(sharedFolderPath, Path.GetFileName(file));
             }
 
-            return folderpath;
+            return sharedFilePath;
         }
         #endregion
 
@@ -1034,10 +1031,10 @@ namespace RalveRo.File32Manager
 
             string targetpath = string.Empty;
 
-            string folderpath = getFileSharedPath(pathto);
-            if (folderpath != string.Empty)
+            string sharedFilePath = getFileSharedPath(pathto);
+            if (sharedFilePath != string.Empty)
             {
-                targetpath = folderpath;
+                targetpath = sharedFilePath;
             }
             else
             {
@@ -1057,11 +1054,11 @@ namespace RalveRo.File32Manager
                             Path.Combine(pathfrom,filename + ".lnk")
                     );
 
-                    var longpath = new System.Text.StringBuilder(255);
+                    var shortPathBuffer = new System.Text.StringBuilder(255);
 
-                    NativeMethods.GetShortPathName(GetWin32Path(targetpath), longpath, longpath.Capacity);
+                    NativeMethods.GetShortPathName(GetWin32Path(targetpath), shortPathBuffer, shortPathBuffer.Capacity);
 
-                    string shortpath = longpath.ToString().Replace(@"\\?\","");
+                    string shortpath = shortPathBuffer.ToString().Replace(@"\\?\","");
 
                     shortcut.TargetPath = shortpath;
 
@@ -1107,13 +1104,13 @@ namespace RalveRo.File32Manager
                     {
                         objMyShellink.SetPath(targetpath);
 
-                        var myfile = (System.Runtime.InteropServices.ComTypes.IPersistFile)objMyShellink;
+                        var persistFile = (System.Runtime.InteropServices.ComTypes.IPersistFile)objMyShellink;
 
-                        myfile.Save(Path.Combine(pathfrom, filename + ".lnk"), true);
+                        persistFile.Save(Path.Combine(pathfrom, filename + ".lnk"), true);
 
                         string strGetTempFile;
 
-                        myfile.GetCurFile(out strGetTempFile);
+                        persistFile.GetCurFile(out strGetTempFile);
 
                         FileHelpers.Move(strGetTempFile,
                             Path.Combine(pathfrom, filename + ".lnk"));
@@ -1189,10 +1186,10 @@ namespace RalveRo.File32Manager
 
             if(isOnNetwork(cpath1) && isOnNetwork(cpath2))
             {
-                string sresource1 = cpath1.Substring(2).Split('\\')[0];
-                string sresource2 = cpath2.Substring(2).Split('\\')[0];
+                string server1 = cpath1.Substring(2).Split('\\')[0];
+                string server2 = cpath2.Substring(2).Split('\\')[0];
 
-                if(sresource1 == sresource2)
+                if(server1 == server2)
                 {
                     return true;
                 }
