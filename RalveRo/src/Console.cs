@@ -94,7 +94,7 @@ namespace RalveRo
                         {
                             // For example, 37 done of 120 gives 30.8, rounded to 31. When total is
                             // zero the double division gives NaN, which is printed as is.
-                            double progvalue = Math.Round((double)archiver.fileCounts.done / (double)archiver.fileCounts.total * 100);
+                            double progvalue = Math.Round((double)archiver.fileCounts.done / archiver.fileCounts.total * 100);
                             // The carriage return rewrites the same console line on each poll.
                             System.Console.Write("\r" + progvalue.ToString() + "%");
                             Thread.Sleep(500);

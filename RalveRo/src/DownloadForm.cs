@@ -86,7 +86,7 @@ namespace RalveRo
             this.Invoke((MethodInvoker)delegate ()
             {
                 label_downloadreceived.Text = ConvertEstimByteToDisplayString(e.BytesReceived) + " / " + ConvertEstimByteToDisplayString(e.TotalBytesToReceive);
-                download_progress.Value = (int)e.ProgressPercentage;
+                download_progress.Value = e.ProgressPercentage;
             });
         }
         private void DownloadForm_FormClosing(object sender, FormClosingEventArgs e)

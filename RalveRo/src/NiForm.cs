@@ -32,19 +32,19 @@ namespace RalveRo
             {
                 if (container is ToolStrip)
                 {
-                    foreach (ToolStripItem tst in (container as ToolStrip).Items)
+                    foreach (ToolStripItem toolStripItem in (container as ToolStrip).Items)
                     {
-                        res.AddRange(GetAllTranslatableItems(tst));
-                        res.Add(tst);
+                        res.AddRange(GetAllTranslatableItems(toolStripItem));
+                        res.Add(toolStripItem);
                     }
                     return res;
                 }
                 if (container is ToolStripMenuItem)
                 {
-                    foreach (ToolStripItem tsmi in (container as ToolStripMenuItem).DropDownItems)
+                    foreach (ToolStripItem dropDownItem in (container as ToolStripMenuItem).DropDownItems)
                     {
-                        res.AddRange(GetAllTranslatableItems(tsmi));
-                        res.Add(tsmi);
+                        res.AddRange(GetAllTranslatableItems(dropDownItem));
+                        res.Add(dropDownItem);
                     }
                     return res;
                 }
@@ -151,10 +151,10 @@ namespace RalveRo
             switch (fieldType)
             {
                 case "CustomTextBox":
-                    ((CustomTextBox)(object)field).IsInvalid();
+                    ((CustomTextBox)field).IsInvalid();
                     break;
                 case "CustomComboBox":
-                    ((CustomComboBox)(object)field).IsInvalid();
+                    ((CustomComboBox)field).IsInvalid();
                     break;
             }
         }
@@ -165,10 +165,10 @@ namespace RalveRo
             switch (fieldType)
             {
                 case "CustomTextBox":
-                    ((CustomTextBox)(object)field).IsValid();
+                    ((CustomTextBox)field).IsValid();
                     break;
                 case "CustomComboBox":
-                    ((CustomComboBox)(object)field).IsValid();
+                    ((CustomComboBox)field).IsValid();
                     break;
 
             }
@@ -262,29 +262,29 @@ namespace RalveRo
         }
         protected string ConvertTimeSpanToDisplayString(TimeSpan time)
         {
-            string size = string.Empty;
+            string duration = string.Empty;
             if (time.Days > 0)
             {
-                size = time.Days.ToString() + " " + Program.stringsCatalog.GetPluralString("day", "days", time.Days) + " " + time.Hours.ToString() + " " + Program.stringsCatalog.GetPluralString("hour", "hours", time.Hours);
+                duration = time.Days.ToString() + " " + Program.stringsCatalog.GetPluralString("day", "days", time.Days) + " " + time.Hours.ToString() + " " + Program.stringsCatalog.GetPluralString("hour", "hours", time.Hours);
             }
             else if (time.Hours > 0)
             {
-                size = time.Hours.ToString() + " " + Program.stringsCatalog.GetPluralString("hour", "hours", time.Hours) + " " + time.Minutes.ToString() + " " + Program.stringsCatalog.GetPluralString("minute", "minutes", time.Minutes);
+                duration = time.Hours.ToString() + " " + Program.stringsCatalog.GetPluralString("hour", "hours", time.Hours) + " " + time.Minutes.ToString() + " " + Program.stringsCatalog.GetPluralString("minute", "minutes", time.Minutes);
             }
             else if (time.Minutes > 0)
             {
-                size = time.Minutes.ToString() + " " + Program.stringsCatalog.GetPluralString("minute", "minutes", time.Minutes) + " " + time.Seconds.ToString() + " " + Program.stringsCatalog.GetString("s");
+                duration = time.Minutes.ToString() + " " + Program.stringsCatalog.GetPluralString("minute", "minutes", time.Minutes) + " " + time.Seconds.ToString() + " " + Program.stringsCatalog.GetString("s");
             }
             else if (time.Seconds > 0)
             {
-                size = time.Seconds.ToString() + " " + Program.stringsCatalog.GetString("s");
+                duration = time.Seconds.ToString() + " " + Program.stringsCatalog.GetString("s");
             }
             else if (time.Milliseconds > 0)
             {
-                size = "0" + " " + Program.stringsCatalog.GetString("s");
+                duration = "0" + " " + Program.stringsCatalog.GetString("s");
             }
 
-            return size;
+            return duration;
         }
     }
 }

@@ -269,18 +269,17 @@ namespace RalveRo
                     foreach (var directory in subdirectories)
                     {
                         // Check if directory name match with a localized language
-                        var path = directory.Split('\\');
+                        var segments = directory.Split('\\');
                         // Each subfolder of locale is read as a culture name such as "fr" or
                         // "fr-FR". Its Name becomes the stored language code, and DisplayName
                         // becomes the label.
-                        var language = new CultureInfo(path[path.Length - 1]);
+                        var language = new CultureInfo(segments[segments.Length - 1]);
 
                         // The invariant culture has no language of its own, so it is left out of
                         // the list.
                         if (language != null && !language.Equals(CultureInfo.InvariantCulture))
                         {
-                            var label = language.DisplayName;
-                            identifiers.Add(new KeyValuePair<string, string>(label, language.Name));
+                            identifiers.Add(new KeyValuePair<string, string>(language.DisplayName, language.Name));
                         }
                     }
                 }                
@@ -715,9 +714,7 @@ namespace RalveRo
 
         public bool ValidateChiffrement()
         {
-            var isValid = true;
-
-            return isValid;            
+            return true;
         }
 
         private void Param_smtpUser_textbox_Validating(object sender, CancelEventArgs e)

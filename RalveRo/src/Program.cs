@@ -69,8 +69,7 @@ namespace RalveRo
             CultureInfo appDefaultLanguage = Thread.CurrentThread.CurrentCulture;
             if (settings.Language == string.Empty)
             {
-                string appLanguage = appDefaultLanguage.TwoLetterISOLanguageName;
-                settings.Language = appLanguage;
+                settings.Language = appDefaultLanguage.TwoLetterISOLanguageName;
                 UserSettings.Save(settings);
             }
 
@@ -226,9 +225,7 @@ namespace RalveRo
                     {
                         // The version is read from the file of the core library, because
                         // Environment.Version reports 4.0.30319 for every 4.x release.
-                        string netVersion = FileVersionInfo.GetVersionInfo(typeof(int).Assembly.Location).ProductVersion;
-
-                        string[] currentVersion = netVersion.Split('.');
+                        string[] currentVersion = FileVersionInfo.GetVersionInfo(typeof(int).Assembly.Location).ProductVersion.Split('.');
                         // A malformed version string throws here. The empty catch then leaves
                         // netObsolete false.
                         int currentMajor = int.Parse(currentVersion[0]);

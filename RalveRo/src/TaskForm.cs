@@ -73,17 +73,17 @@ namespace RalveRo
             {
                 selectedrow = dataGridListTasks.SelectedRows[0].Index;
             }
-            var bindingList = new BindingSource();
+            var bindingSource = new BindingSource();
 
-            Task[] ntasks = WindowsTaskScheduler.getTasks(task.Name);
+            Task[] windowsTasks = WindowsTaskScheduler.getTasks(task.Name);
 
 
             // Columns are read by name below, and by position elsewhere: 0 is the task name and 1
             // is the result as text. Keep this order.
-            bindingList.DataSource = ntasks.Select(task => new { Name = task.Name, ResultCode = task.LastTaskResult.ToString(), LastDate = task.LastRunTime
+            bindingSource.DataSource = windowsTasks.Select(task => new { Name = task.Name, ResultCode = task.LastTaskResult.ToString(), LastDate = task.LastRunTime
             }).ToList(); 
 
-            dataGridListTasks.DataSource = bindingList;
+            dataGridListTasks.DataSource = bindingSource;
 
 
             dataGridListTasks.Columns["Name"].HeaderText = Program.stringsCatalog.GetString("Name");
@@ -143,8 +143,7 @@ namespace RalveRo
 
                 // The date part is at midnight, so adding 14 h and 30 min gives 14:30 that day.
                 // Seconds are dropped.
-                DateTime startd2 = startd.AddHours(time_picker.Value.Hour);
-                startd = startd2.AddMinutes(time_picker.Value.Minute);
+                startd = startd.AddHours(time_picker.Value.Hour).AddMinutes(time_picker.Value.Minute);
 
 
                 // Add clears the selection, which sends the save down the create path.
