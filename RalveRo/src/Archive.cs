@@ -8,7 +8,6 @@ using System.Security.AccessControl;
 using System.Collections.Concurrent;
 using System.Threading;
 using System.Reflection;
-using b = RalveRo.File32Manager;
 using Serilog;
 
 namespace RalveRo
@@ -28,7 +27,7 @@ namespace RalveRo
             // The source list is enumerated lazily and several preparation tasks below enumerate
             // it separately, so each of them walks the source tree again rather than sharing one
             // snapshot.
-            var allfiles = b.Directory.GetFileListInfo(task.PathFrom, "*.*", true, false).Select(file => file);
+            var allfiles = File32Manager.Directory.GetFileListInfo(task.PathFrom, "*.*", true, false).Select(file => file);
             bool filestorestore = false;
 
             // The four preparation tasks run concurrently and are all awaited before processing
@@ -51,7 +50,7 @@ namespace RalveRo
                     // Files directly in the destination root and in the history folder are never
                     // counted as restorable, so a run with only those files leaves filestorestore
                     // false and skips shortcut resolution entirely.
-                    var filesToRestore = b.Directory.GetFileListInfo(task.PathTo, "*.*", true, false).Where(file => IsFileToBeRestored(file)).Where(file => file.DirectoryName != task.PathTo).Where(file => file.DirectoryName != b.Path.Combine(task.PathTo, AppConfig.HistoryFolderName));
+                    var filesToRestore = File32Manager.Directory.GetFileListInfo(task.PathTo, "*.*", true, false).Where(file => IsFileToBeRestored(file)).Where(file => file.DirectoryName != task.PathTo).Where(file => file.DirectoryName != File32Manager.Path.Combine(task.PathTo, AppConfig.HistoryFolderName));
 
                     filestorestore = filesToRestore.Any();
                 }
@@ -59,7 +58,7 @@ namespace RalveRo
 
             });
 
-            IEnumerable<b.FileInfo> listtoanalyse = Enumerable.Empty<b.FileInfo>();
+            IEnumerable<File32Manager.FileInfo> listtoanalyse = Enumerable.Empty<File32Manager.FileInfo>();
             Task filestoanalyse = Task.Factory.StartNew(() =>
             {
                 // Shortcuts stay in the analysis list only when they can matter, for restoring or
@@ -70,7 +69,7 @@ namespace RalveRo
                 }
                 else
                 {
-                    listtoanalyse = allfiles.Where(file => !IsFileExcluded(file)).Where(file => !b.File.isShortcut(file));
+                    listtoanalyse = allfiles.Where(file => !IsFileExcluded(file)).Where(file => !File32Manager.File.isShortcut(file));
                 }
                 Log.Verbose("Thread filestoanalyse terminé");
             });
@@ -84,7 +83,7 @@ namespace RalveRo
             _preparing.Set();
             Log.Verbose("Threads de préparation terminés.");
 
-            step = 2;
+            step = AppConfig.ProgressStep.Processing;
             if (!_cancelToken.IsCancellationRequested)
             {
                 // Counters on fileCounts are updated from many worker threads at once, through
@@ -118,7 +117,7 @@ namespace RalveRo
                         {
                             current_file = file.FullName;
 
-                            if (!b.File.isShortcut(file))
+                            if (!File32Manager.File.isShortcut(file))
                             {
                                 if (_cancelToken.IsCancellationRequested)
                                 {
@@ -133,7 +132,7 @@ namespace RalveRo
                                     // Files in system directories are moved only when the folder
                                     // is explicitly authorised; otherwise they are copied, leaving
                                     // the original in place.
-                                    if (!b.FileHelpers.IsSystemDirectory(file.DirectoryName) || AuthorizedSystemFolders.Contains(file.DirectoryName))
+                                    if (!File32Manager.FileHelpers.IsSystemDirectory(file.DirectoryName) || AuthorizedSystemFolders.Contains(file.DirectoryName))
                                     {
                                         if (_cancelToken.IsCancellationRequested)
                                         {
@@ -157,9 +156,9 @@ namespace RalveRo
                                             // The space gained is the file size minus the shortcut
                                             // left in its place, for example 10,000 bytes moved
                                             // with a 1,200 byte shortcut adds 8,800.
-                                            if (task.CreateShortcut && b.File.Exists(file.FullName + ".lnk"))
+                                            if (task.CreateShortcut && File32Manager.File.Exists(file.FullName + ".lnk"))
                                             {
-                                                b.FileInfo info = new b.FileInfo(file.FullName + ".lnk");
+                                                File32Manager.FileInfo info = new File32Manager.FileInfo(file.FullName + ".lnk");
                                                 Interlocked.Add(ref fileCounts.archivedVolume, file.Length - info.Length);
                                             }
                                             else
@@ -176,7 +175,7 @@ namespace RalveRo
                                             fileCounts.listarchived.Add(new { file = file.FullName, size = file.Length, lastwritetime = file.LastWriteTime, result = Program.stringsCatalog.GetString("error") });
                                         }
                                     }
-                                    else if (b.FileHelpers.IsSystemDirectory(file.DirectoryName))
+                                    else if (File32Manager.FileHelpers.IsSystemDirectory(file.DirectoryName))
                                     {
                                         // A copy leaves the source file where it was, so no
                                         // shortcut is subtracted and the full length counts as
@@ -211,7 +210,7 @@ namespace RalveRo
                                     logmanager.AddLine(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("File not archived"), file.FullName, Program.stringsCatalog.GetString("Date") + " : " + file.LastWriteTime.ToShortDateString() } });
                                 }
                             }
-                            else if ((task.CreateShortcut || task.DeleteOrphan) && b.File.isShortcut(file))
+                            else if ((task.CreateShortcut || task.DeleteOrphan) && File32Manager.File.isShortcut(file))
                             {
                                 if (_cancelToken.IsCancellationRequested)
                                 {
@@ -230,12 +229,12 @@ namespace RalveRo
                                     // A target is treated as archived when it lies under the
                                     // destination, or, for a shared destination, under its network
                                     // path.
-                                    if (target.StartsWith(task.PathTo.TrimEnd('\\') + @"\") || (b.FileHelpers.isShared(task.PathTo) && target.StartsWith(b.FileHelpers.getSharedFolderName(task.PathTo) + @"\")))
+                                    if (target.StartsWith(task.PathTo.TrimEnd('\\') + @"\") || (File32Manager.FileHelpers.isShared(task.PathTo) && target.StartsWith(File32Manager.FileHelpers.getSharedFolderName(task.PathTo) + @"\")))
                                     {
                                         // A missing target may still be in the history, which
                                         // lists restored files by their source path; restoring it
                                         // from there puts the file back in the source.
-                                        if (!b.File.Exists(target) && Program.settings.UseHistory)
+                                        if (!File32Manager.File.Exists(target) && Program.settings.UseHistory)
                                         {
                                             mutexIO.WaitOne();
                                             if (History.IsInHistoryAndRestore(GetSourcePathFromDestination(target), task.PathTo))
@@ -245,12 +244,12 @@ namespace RalveRo
                                             mutexIO.ReleaseMutex();
                                         }
 
-                                        if (b.File.Exists(target))
+                                        if (File32Manager.File.Exists(target))
                                         {
-                                            b.FileInfo newfile = new b.FileInfo(target);
+                                            File32Manager.FileInfo newfile = new File32Manager.FileInfo(target);
                                             if (IsFileToBeRestored(newfile))
                                             {
-                                                var dirFrom = b.Path.GetDirectoryName(newfile.FullName);
+                                                var dirFrom = File32Manager.Path.GetDirectoryName(newfile.FullName);
                                                 // The source path is computed before the move,
                                                 // because after RestoreFile the archived file no
                                                 // longer exists at newfile.FullName.
@@ -277,14 +276,14 @@ namespace RalveRo
                                                     // on supprime le répertoire si vide
                                                     try
                                                     {
-                                                        var dirFromInfo = new b.DirectoryInfo(task.PathFrom);
-                                                        var dirToInfo = new b.DirectoryInfo(task.PathTo);
-                                                        var dirFromSrc = new b.DirectoryInfo(dirFrom);
+                                                        var dirFromInfo = new File32Manager.DirectoryInfo(task.PathFrom);
+                                                        var dirToInfo = new File32Manager.DirectoryInfo(task.PathTo);
+                                                        var dirFromSrc = new File32Manager.DirectoryInfo(dirFrom);
                                                         // The source and destination roots are never
                                                         // removed; only a subfolder of the archive that the
                                                         // restore has left completely empty is deleted. The
                                                         // path comparison ignores case.
-                                                        if (dirFromSrc.FullName.ToLower() != dirFromInfo.FullName.ToLower() && dirFromSrc.FullName.ToLower() != dirToInfo.FullName.ToLower() && b.FileHelpers.ListFilesAndDirs(dirFrom, true, true, false).Count() == 0)
+                                                        if (dirFromSrc.FullName.ToLower() != dirFromInfo.FullName.ToLower() && dirFromSrc.FullName.ToLower() != dirToInfo.FullName.ToLower() && File32Manager.FileHelpers.ListFilesAndDirs(dirFrom, true, true, false).Count() == 0)
                                                         {
                                                             // This mutex is acquired again while the restore
                                                             // above has already released it; a failure in the
@@ -324,7 +323,7 @@ namespace RalveRo
                                         else if (task.DeleteOrphan)
                                         {
                                             mutexIO.WaitOne();
-                                            var delete = b.File.Delete(file.FullName);
+                                            var delete = File32Manager.File.Delete(file.FullName);
                                             mutexIO.ReleaseMutex();
                                             if (delete)
                                             {
@@ -439,7 +438,7 @@ namespace RalveRo
 
                 // Both folders must exist before anything runs; when either is missing the run is
                 // logged as an error and every counter stays at zero.
-                if (b.Directory.Exists(task.PathFrom) && b.Directory.Exists(task.PathTo))
+                if (File32Manager.Directory.Exists(task.PathFrom) && File32Manager.Directory.Exists(task.PathTo))
                 {
                     SetInclusionsAndExclusions();
                     doArchive();
@@ -448,12 +447,12 @@ namespace RalveRo
                 {
                     error = true;
 
-                    if (!b.Directory.Exists(task.PathFrom))
+                    if (!File32Manager.Directory.Exists(task.PathFrom))
                     {
                         logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Folder doesn't exist"), task.PathFrom } });
                     }
 
-                    if (!b.Directory.Exists(task.PathTo))
+                    if (!File32Manager.Directory.Exists(task.PathTo))
                     {
                         logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Folder doesn't exist"), task.PathTo } });
                     }
@@ -523,7 +522,7 @@ namespace RalveRo
             catch (Exception e)
             {
                 error = true;
-                NiException ne = new NiException(Program.stringsCatalog.GetString("Unknown error while archiving"), e, new Object[] { this.task, MethodBase.GetCurrentMethod() });
+                new NiException(Program.stringsCatalog.GetString("Unknown error while archiving"), e, new Object[] { this.task, MethodBase.GetCurrentMethod() });
             }
             finally
             {
@@ -533,7 +532,7 @@ namespace RalveRo
                 _processing.Set();
                 // Ensures a log file exists when an exception happened before the normal write
                 // above.
-                if (!b.File.Exists(logmanager.logPath))
+                if (!File32Manager.File.Exists(logmanager.logPath))
                 {
                     logmanager.WritetoFinalLogFile();
                 }
@@ -544,39 +543,39 @@ namespace RalveRo
         {
             // The source path is derived from the archived path, mirroring the folder layout under
             // the source root.
-            string tocopy = GetSourcePathFromDestination(file);
+            string sourcePath = GetSourcePathFromDestination(file);
             try
             {
 
-                if (b.File.Exists(file))
+                if (File32Manager.File.Exists(file))
                 {
-                    if (!b.Directory.Exists(b.Path.GetDirectoryName(tocopy)))
+                    if (!File32Manager.Directory.Exists(File32Manager.Path.GetDirectoryName(sourcePath)))
                     {
-                        CreateFolder(b.Path.GetDirectoryName(tocopy), b.Path.GetDirectoryName(file));
+                        CreateFolder(File32Manager.Path.GetDirectoryName(sourcePath), File32Manager.Path.GetDirectoryName(file));
                     }
                     // An existing file at the original location is never overwritten; the restore
                     // fails and the archived copy and shortcut are kept.
-                    if (!b.File.Exists(tocopy))
+                    if (!File32Manager.File.Exists(sourcePath))
                     {
-                        if (b.FileHelpers.Move(file, tocopy))
+                        if (File32Manager.FileHelpers.Move(file, sourcePath))
                         {
                             // The shortcut is deleted only after a successful move, so a failed
                             // restore leaves the user's link in place.
                             if (shortcut != string.Empty && task.CreateShortcut)
                             {
-                                b.File.Delete(shortcut);
+                                File32Manager.File.Delete(shortcut);
                             }
                             return true;
                         }
                         else
                         {
-                            logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), tocopy, Program.stringsCatalog.GetString("File could not be moved back") } });
+                            logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), sourcePath, Program.stringsCatalog.GetString("File could not be moved back") } });
                             return false;
                         }
                     }
                     else
                     {
-                        logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), tocopy, Program.stringsCatalog.GetString("File already exists") } });
+                        logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), sourcePath, Program.stringsCatalog.GetString("File already exists") } });
                         return false;
                     }
                 }
@@ -589,21 +588,21 @@ namespace RalveRo
             }
             catch (Exception e)
             {
-                logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), tocopy, e.Message } });
+                logmanager.AddError(new { Type = "Entry", Message = new string[] { Program.stringsCatalog.GetString("Error"), sourcePath, e.Message } });
                 return false;
             }
         }
 
         private bool MoveFile(string file)
         {
-            string tocopy = this.GetDestinationPathFromSource(file);
+            string destinationPath = this.GetDestinationPathFromSource(file);
             bool isok = false;
 
-            if (!b.Directory.Exists(b.Path.GetDirectoryName(tocopy)))
+            if (!File32Manager.Directory.Exists(File32Manager.Path.GetDirectoryName(destinationPath)))
             {
                 // The missing destination folder is created with reference to the source folder,
                 // which is passed as the second argument.
-                isok = CreateFolder(b.Path.GetDirectoryName(tocopy), b.Path.GetDirectoryName(file));
+                isok = CreateFolder(File32Manager.Path.GetDirectoryName(destinationPath), File32Manager.Path.GetDirectoryName(file));
             }
             else
             {
@@ -614,17 +613,17 @@ namespace RalveRo
             {
                 // A file already at the archive path is never overwritten; the source stays where
                 // it is and the attempt counts as an error.
-                if (!b.File.Exists(tocopy))
+                if (!File32Manager.File.Exists(destinationPath))
                 {
                     //il faut vérifier que le fichier n'a pas été écrasé entre temps
-                    if (b.FileHelpers.Move(file, tocopy))
+                    if (File32Manager.FileHelpers.Move(file, destinationPath))
                     {
                         if (task.CreateShortcut)
                         {
                             // When shortcut creation fails the method returns false even though
                             // the file has already been moved, so the caller counts it as an error
                             // while the file sits in the archive.
-                            return CreateShortCut(tocopy, b.Path.GetDirectoryName(file));
+                            return CreateShortCut(destinationPath, File32Manager.Path.GetDirectoryName(file));
                         }
                         return true;
                     }

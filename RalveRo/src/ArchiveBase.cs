@@ -158,7 +158,7 @@ namespace RalveRo
                 // prefix or suffix, not by substring.
                 foreach (string keyword in task.FoldersContains)
                 {
-                    string[] splitparent = fileInfo.DirectoryName.ToString().Split('\\');
+                    string[] splitparent = fileInfo.DirectoryName.Split('\\');
                     string parentfullname = splitparent[splitparent.Length - 1];
 
                     toBreturned = toBreturned && !(parentfullname.StartsWith(keyword) || parentfullname.EndsWith(keyword));
@@ -232,11 +232,11 @@ namespace RalveRo
                     Environment.GetFolderPath(s) != Environment.GetFolderPath(Environment.SpecialFolder.MyVideos) &&
                     Environment.GetFolderPath(s) != Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) &&
                     Environment.GetFolderPath(s) != string.Empty &&
-                    !excludedFolders.Contains(Environment.GetFolderPath(s).ToString())
+                    !excludedFolders.Contains(Environment.GetFolderPath(s))
 
                     )
                 {
-                    excludedFolders.Add(Environment.GetFolderPath(s).ToString());
+                    excludedFolders.Add(Environment.GetFolderPath(s));
                 }
 
             }
@@ -246,10 +246,10 @@ namespace RalveRo
             {
                 foreach (string folder in task.FoldersExclude)
                 {
-                    File32Manager.DirectoryInfo df = new File32Manager.DirectoryInfo(folder);
+                    File32Manager.DirectoryInfo folderInfo = new File32Manager.DirectoryInfo(folder);
                     // Normalised through DirectoryInfo so the entry compares equal to full paths
                     // seen during the scan.
-                    excludedFolders.Add(df.FullName);
+                    excludedFolders.Add(folderInfo.FullName);
                 }
             }
 
@@ -273,7 +273,7 @@ namespace RalveRo
 
             // frompath is read before anything else, so it must not be null; its access rules are
             // read only in the try below.
-            System.IO.DirectoryInfo destInfo = new System.IO.DirectoryInfo(frompath);
+            System.IO.DirectoryInfo sourceInfo = new System.IO.DirectoryInfo(frompath);
 
             bool isunc = false;
 
@@ -309,10 +309,10 @@ namespace RalveRo
             try
             {
 
-                System.IO.DirectoryInfo destInfo2 = new System.IO.DirectoryInfo(path);
+                System.IO.DirectoryInfo destInfo = new System.IO.DirectoryInfo(path);
 
                 // copy all fr sourcepath to path
-                AuthorizationRuleCollection rules = destInfo.GetAccessControl()
+                AuthorizationRuleCollection rules = sourceInfo.GetAccessControl()
                           .GetAccessRules(true, true, typeof(NTAccount));
                 DirectorySecurity security = new DirectorySecurity();
                 foreach (FileSystemAccessRule rule in rules)
@@ -321,7 +321,7 @@ namespace RalveRo
                     // propagation flags of the source rules are not.
                     security.AddAccessRule(new FileSystemAccessRule(rule.IdentityReference, rule.FileSystemRights, rule.AccessControlType));
                 }
-                destInfo2.SetAccessControl(security);
+                destInfo.SetAccessControl(security);
             }
             catch { }
 
@@ -378,7 +378,6 @@ namespace RalveRo
         {
 
             string filesstate = string.Empty;
-            KeyValuePair<bool, string> toBreturned = new KeyValuePair<bool, string>(false, string.Empty);
 
             // do not handle excluded files
             if (exclude.Contains(file.Name))
@@ -450,7 +449,7 @@ namespace RalveRo
                 foreach (string keyword in task.FoldersContains)
                 {
 
-                    string[] splitparent = File32Manager.Path.GetDirectoryName(file.FullName).ToString().Split('\\');
+                    string[] splitparent = File32Manager.Path.GetDirectoryName(file.FullName).Split('\\');
                     string parentfullname = splitparent[splitparent.Length - 1];
 
                     // Keywords also widen the selection, ORed with the date and read-only results.
@@ -506,11 +505,11 @@ namespace RalveRo
                     // copy access security rights
                     try
                     {
-                        System.IO.FileInfo destInfo = new System.IO.FileInfo(file);
-                        System.IO.FileInfo destInfo2 = new System.IO.FileInfo(destfile);
+                        System.IO.FileInfo sourceInfo = new System.IO.FileInfo(file);
+                        System.IO.FileInfo destInfo = new System.IO.FileInfo(destfile);
 
                         // copy all fr sourcepath to path
-                        AuthorizationRuleCollection rules = destInfo.GetAccessControl()
+                        AuthorizationRuleCollection rules = sourceInfo.GetAccessControl()
                                   .GetAccessRules(true, true, typeof(NTAccount));
                         FileSecurity security = new FileSecurity();
                         foreach (FileSystemAccessRule rule in rules)
@@ -519,7 +518,7 @@ namespace RalveRo
                         }
 
                         // set security to destination
-                        destInfo2.SetAccessControl(security);
+                        destInfo.SetAccessControl(security);
                     }
                     catch { }
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Threading;
 using System.Threading.Tasks;
-using b= RalveRo.File32Manager;
 using System.Collections.Concurrent;
 using System.Reflection;
 using Serilog;
@@ -23,7 +22,7 @@ namespace RalveRo
             step = 1;
             // Unlike the archive run, shortcuts and excluded files are not filtered out
             // beforehand; exclusions are counted as ignored inside the loop.
-            var allfilesinsource = b.Directory.GetFileListInfo(task.PathFrom, "*.*", true, false);
+            var allfilesinsource = File32Manager.Directory.GetFileListInfo(task.PathFrom, "*.*", true, false);
             bool filestorestore = false;
 
             Task totalNumberThread = Task.Factory.StartNew(() => {
@@ -41,7 +40,7 @@ namespace RalveRo
                     // Only the history folder is excluded here, so files directly in the
                     // destination root can make filestorestore true, unlike in the real archive
                     // run.
-                    var filesToRestore = b.FileHelpers.ListFilesInfos(task.PathTo, true).Where(file => IsFileToBeRestored(file)).Where(file => file.DirectoryName != b.Path.Combine(task.PathTo, AppConfig.HistoryFolderName));
+                    var filesToRestore = File32Manager.FileHelpers.ListFilesInfos(task.PathTo, true).Where(file => IsFileToBeRestored(file)).Where(file => file.DirectoryName != File32Manager.Path.Combine(task.PathTo, AppConfig.HistoryFolderName));
                     filestorestore = filesToRestore.Any();
                 }
             });
@@ -51,7 +50,7 @@ namespace RalveRo
             Task.WaitAll(totalNumberThread, totalVolumeThread, areFilesToBeRestoreThread);
             _preparing.Set();
 
-            step = 2;
+            step = AppConfig.ProgressStep.Processing;
             if (!_cancelToken.IsCancellationRequested)
             {
                 // Nothing is moved; each file only updates the counters and the list of planned
@@ -70,7 +69,7 @@ namespace RalveRo
                         {
                             current_file = file;
 
-                            if (!b.File.isShortcut(fi))
+                            if (!File32Manager.File.isShortcut(fi))
                             {
 
                                 if (IsFileToArchive(fi).Key)
@@ -86,7 +85,7 @@ namespace RalveRo
                                 }
 
                             }
-                            else if ((task.CreateShortcut || task.DeleteOrphan) && b.File.isShortcut(fi))
+                            else if ((task.CreateShortcut || task.DeleteOrphan) && File32Manager.File.isShortcut(fi))
                             {
 
                                 if (filestorestore || task.DeleteOrphan)
@@ -101,8 +100,8 @@ namespace RalveRo
                                     // predicted.
                                     if (target.StartsWith(task.PathTo.TrimEnd('\\') + @"\"))
                                     {
-                                        b.FileInfo newfile = new b.FileInfo(target);
-                                        if (filestorestore && b.File.Exists(target) && this.IsFileToBeRestored(newfile))
+                                        File32Manager.FileInfo newfile = new File32Manager.FileInfo(target);
+                                        if (filestorestore && File32Manager.File.Exists(target) && this.IsFileToBeRestored(newfile))
                                         {
                                             fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("to be restored") });
                                             Interlocked.Increment(ref fileCounts.restored);
@@ -113,12 +112,12 @@ namespace RalveRo
                                             Interlocked.Add(ref fileCounts.restoredVolume, (fi.Length));
                                             Interlocked.Add(ref fileCounts.archivedVolume, (fi.Length - newfile.Length));
                                         }
-                                        else if(!b.File.Exists(target) && task.DeleteOrphan)
+                                        else if(!File32Manager.File.Exists(target) && task.DeleteOrphan)
                                         {
                                             fileCounts.listarchived.Add(new { file = fi.FullName, size = fi.Length, lastwritetime = fi.LastWriteTime, result = Program.stringsCatalog.GetString("to be deleted") });
                                             Interlocked.Increment(ref fileCounts.deleted);
                                         }
-                                        else if (b.File.Exists(target))
+                                        else if (File32Manager.File.Exists(target))
                                         {
                                             Interlocked.Increment(ref fileCounts.keptInDestination);
                                             
@@ -173,7 +172,7 @@ namespace RalveRo
 
                 // A missing folder only sets the error flag; unlike the archive run, nothing is
                 // logged.
-                if (b.Directory.Exists(task.PathFrom) && b.Directory.Exists(task.PathTo))
+                if (File32Manager.Directory.Exists(task.PathFrom) && File32Manager.Directory.Exists(task.PathTo))
                 {
                     SetInclusionsAndExclusions();
                     EstimateFilesToArchive();
@@ -185,7 +184,7 @@ namespace RalveRo
             }
             catch (Exception e)
             {
-                NiException ne = new NiException(Program.stringsCatalog.GetString("Unknown error while estimating"), e, new Object[] { this.task, MethodBase.GetCurrentMethod() });
+                new NiException(Program.stringsCatalog.GetString("Unknown error while estimating"), e, new Object[] { this.task, MethodBase.GetCurrentMethod() });
                 error = true;
             }
             finally

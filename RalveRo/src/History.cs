@@ -32,12 +32,12 @@ namespace RalveRo
             string ext = f.Extension;
             // Underscores are removed from the name so the first "_" in the copy name is always
             // the one before the timestamp, which CleanHistory relies on.
-            string filenamenoqandunderscorescore = System.IO.Path.GetFileNameWithoutExtension(filename).Replace("_", string.Empty);
+            string nameWithoutUnderscores = System.IO.Path.GetFileNameWithoutExtension(filename).Replace("_", string.Empty);
 
            
             // "H" is the hour without padding, so the timestamp is 16 or 17 characters;
             // CleanHistory reads only the first eight as a date.
-            string tmpfilename = filenamenoqandunderscorescore + "_" + DateTime.Now.ToString("yyyyMMddHmmssfff") + ext;
+            string tmpfilename = nameWithoutUnderscores + "_" + DateTime.Now.ToString("yyyyMMddHmmssfff") + ext;
             string dirhistory = File32Manager.Path.Combine(destinationPath, AppConfig.HistoryFolderName);
             if (!File32Manager.Directory.Exists(dirhistory))
             {
@@ -45,8 +45,8 @@ namespace RalveRo
                 // folder since the check, which is no error.
                 try { File32Manager.Directory.CreateDirectory(dirhistory, false); } catch { }
                 // hide directory
-                File32Manager.DirectoryInfo objSourceFolder = new File32Manager.DirectoryInfo(dirhistory);
-                objSourceFolder.Attributes = objSourceFolder.Attributes | FileAttributes.Hidden;
+                File32Manager.DirectoryInfo historyFolder = new File32Manager.DirectoryInfo(dirhistory);
+                historyFolder.Attributes = historyFolder.Attributes | FileAttributes.Hidden;
 
             }
             // Checked again because creation may have failed.

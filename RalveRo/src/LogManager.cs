@@ -53,7 +53,7 @@ namespace RalveRo {
 		/// be read back.
 		/// </summary>
 		public Serilog.Core.Logger getLogger() {
-            Serilog.Core.Logger log = new LoggerConfiguration()
+            return new LoggerConfiguration()
                 .WriteTo.Sink(new FileSink(tmp_jsonlogPath, new CompactJsonFormatter(), null))
                 .WriteTo.ColoredConsole(Serilog.Events.LogEventLevel.Error, "[{Level}] {Message}{NewLine}{Exception}")
                 .Destructure.ByTransforming<TaskClass>(
@@ -91,7 +91,6 @@ namespace RalveRo {
                     }
                 )
                 .CreateLogger();
-            return log;
         }
 
 		/// <summary>

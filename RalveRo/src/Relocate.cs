@@ -83,20 +83,20 @@ namespace RalveRo
 
                     if (!_cancelToken.IsCancellationRequested)
                     {
-                        step = 2;
+                        step = AppConfig.ProgressStep.Processing;
                         if (moveFiles)
                         {
                             if (Directory.Exists(task.PathTo))
                             {
-                                string adhHistoryOld = File32Manager.Path.Combine(task.PathTo, AppConfig.HistoryFolderName);
-                                string adhHistoryNew = File32Manager.Path.Combine(newfolder, AppConfig.HistoryFolderName);
+                                string oldHistoryPath = File32Manager.Path.Combine(task.PathTo, AppConfig.HistoryFolderName);
+                                string newHistoryPath = File32Manager.Path.Combine(newfolder, AppConfig.HistoryFolderName);
                                 // The history folder is moved once, and only when the new folder
                                 // has none, so an existing history at the target is never
                                 // overwritten.
-                                if (Directory.Exists(adhHistoryOld) && !Directory.Exists(adhHistoryNew))
+                                if (Directory.Exists(oldHistoryPath) && !Directory.Exists(newHistoryPath))
                                 {
-                                    FileHelpers.Move(adhHistoryOld, adhHistoryNew);
-                                    logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("History folder moved"), adhHistoryOld, " to " + adhHistoryNew }));
+                                    FileHelpers.Move(oldHistoryPath, newHistoryPath);
+                                    logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("History folder moved"), oldHistoryPath, " to " + newHistoryPath }));
                                 }
 
                                 // Files are moved in parallel: current_file shows one of them,
@@ -116,7 +116,7 @@ namespace RalveRo
 
                                         current_file = file.FullName;
 
-                                        DateTime creationTime = file.LastWriteTime;
+                                        DateTime lastWriteTime = file.LastWriteTime;
                                         // Relative path by string Replace: C:\Arch\a\b.txt with
                                         // PathTo C:\Arch becomes \a\b.txt. This relies on PathTo
                                         // matching the listed names exactly, case included.
@@ -180,7 +180,7 @@ namespace RalveRo
                                         logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("File moved"), file.FullName }));
                                         // Restores the last-write time read before the move; a
                                         // failure is ignored.
-                                        try { File32Manager.File.SetLastWriteTime(newfile, creationTime); } catch { }
+                                        try { File32Manager.File.SetLastWriteTime(newfile, lastWriteTime); } catch { }
 
                                         // check if there are no more files in the folder
                                         if (!FileHelpers.IsSystemDirectory(file.DirectoryName) && file.DirectoryName.ToLower() != task.PathTo.ToLower() && FileHelpers.ListFilesAndDirs(file.DirectoryName, true, true, false).Count() == 0)
@@ -238,7 +238,7 @@ namespace RalveRo
 
                                     current_file = file.FullName;
 
-                                    DateTime creationTime = file.LastWriteTime;
+                                    DateTime lastWriteTime = file.LastWriteTime;
                                     WshShell shell = new WshShell();
                                     IWshShortcut mylink = (IWshShortcut)shell.CreateShortcut(file.FullName);
                                     string target = mylink.TargetPath;
@@ -261,7 +261,7 @@ namespace RalveRo
                                             mylink.Save();
                                             // Restores the shortcut's own last-write time after
                                             // Save changes it.
-                                            try { File32Manager.File.SetLastWriteTime(file.FullName, creationTime); } catch { }
+                                            try { File32Manager.File.SetLastWriteTime(file.FullName, lastWriteTime); } catch { }
                                             logmanager.AddLine(new LogLine("Entry", new string[] { Program.stringsCatalog.GetString("Shortcut updated"), file.FullName }));
                                         }
                                     }

@@ -129,9 +129,7 @@ namespace RalveRo
           step = AppConfig.ProgressStep.Processing;
 
           // Restore folder
-          var folder = new File32Manager.DirectoryInfo(task.PathTo);
-
-          RestoreFolder(folder);
+          RestoreFolder(new File32Manager.DirectoryInfo(task.PathTo));
         }
         else
         {

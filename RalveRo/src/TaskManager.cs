@@ -39,8 +39,7 @@ namespace RalveRo {
                         using (System.IO.FileStream fs = File.Open(path, System.IO.FileMode.Open))
                         {
                             XmlSerializer xs = new XmlSerializer(task_instance.GetType());
-                            object t = xs.Deserialize(fs);
-                            this.task_instance = (TaskClass)t;
+                            this.task_instance = (TaskClass)xs.Deserialize(fs);
                         }
                     }
                     catch (Exception e)
