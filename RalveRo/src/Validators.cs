@@ -96,7 +96,7 @@ namespace RalveRo
             {
                 // The constructor throws FormatException for malformed addresses, and that
                 // exception becomes false.
-                new System.Net.Mail.MailAddress(text);
+                new MailAddress(text);
 
                 return true;
             }
